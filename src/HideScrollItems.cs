@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class HideScrollItems : MonoBehaviour 
+{
+	void Start()
+	{
+	}
+	
+	void Update()
+	{
+	}
+}
