@@ -15,6 +15,6 @@ public class Editor_Help : MonoBehaviour
 
     public void buttonPressAction()
     {
-        toolbarController.buttonPressAction((int)Editor_ToolbarController.buttonNames.BUTTON_HELP);
+        toolbarController.buttonPressAction((int)Editor_ToolbarController.EDITOR_BUTTONS.EDITOR_HELP);
     }
 }

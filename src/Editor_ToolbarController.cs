@@ -173,7 +173,7 @@ public class Editor_ToolbarController : MonoBehaviour {
             yield break;
         }
 
-		stageInfo.GetComponent<StageInfo> ().switchScene ((int)STAGE_NAMES.FRONTEND, (int)SCENE_TRANSITIONS.EDITOR_TO_FE);
+		stageInfo.GetComponent<StageInfo> ().switchScene ((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_EDITOR_SELECT);
 	}
 
 	void DisplayDialogBox_Reset() 
@@ -229,7 +229,7 @@ public class Editor_ToolbarController : MonoBehaviour {
             yield break;
         }
 
-        stageInfo.GetComponent<StageInfo>().switchScene((int)STAGE_NAMES.GAME, (int)SCENE_TRANSITIONS.EDITOR_TO_GAME);
+        stageInfo.GetComponent<StageInfo>().switchScene((int)StageInfo.SCENE_ID.SCREEN_GAME, (int)StageInfo.MAIN_MENU.SCREEN_EDITOR_SELECT);
     }
 
 	void Handle_EditorHelp()

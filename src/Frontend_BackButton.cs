@@ -191,3 +191,11 @@ public class FrontEnd_BackButton : MonoBehaviour
 		editMenuScript.MoveOut();
 	}
 }
+
+// the menu's back buttons; the scene passes the same ints to buttonPressedAction
+public enum BUTTON_IDS
+{
+	BTN_FROM_GROUP_TO_MENU,
+	BTN_FROM_STAGE_TO_GROUP,
+	BTN_FROM_EDITOR_TO_MENU
+}

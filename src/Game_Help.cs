@@ -16,7 +16,7 @@ public class Game_Help : MonoBehaviour
 			
 			if(quitGameScript != null)
 			{
-				quitGameScript.buttonPressedAction((int)ButtonQuitGame.EDialogResponses.EDIALOG_RESPONSE_HOW_TO_BEGIN);
+				quitGameScript.buttonPressedAction(4);	// help
 			}
 		}
 	}
@@ -32,7 +32,7 @@ public class Game_Help : MonoBehaviour
 			
 			if(toolbarScript != null)
 			{
-				toolbarScript.buttonPressAction((int)Editor_ToolbarController.EBUTTON_TOOLBAR.EBUTTON_HELP);
+				toolbarScript.buttonPressAction((int)Editor_ToolbarController.EDITOR_BUTTONS.EDITOR_HELP);
 			}
 		}
 	}

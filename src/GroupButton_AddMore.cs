@@ -68,7 +68,7 @@ public class GroupButton_AddMore : MonoBehaviour {
 		StageInfo stageInfoScript = stageInfo.GetComponent<StageInfo>();
 		
 		// Launch store and signal it's from the editor with flag 1
-		stageInfoScript.SetPreviousMainMenuScreen((int)MenuMainController.EMAIN_MENU_SCREEN.MAIN_MENU_EDITOR_SCREEN);
-		stageInfoScript.switchScene((int)GAME_SCREENS.SCREEN_STORE, (int)STORE_VIEW.EVIEW_MAIN);
+		stageInfoScript.SetPreviousMainMenuScreen((int)StageInfo.MAIN_MENU.SCREEN_EDITOR_SELECT);
+		stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_INAPPSTORE, (int)StageInfo.MAIN_MENU.SCREEN_MAIN);
 	}
 }

@@ -49,11 +49,11 @@ public class LaunchStore : MonoBehaviour
 		SaveScreenYPosition();
 
 		if(isAddMoreGroups)
-			stageInfoScript.SetPreviousMainMenuScreen(StageInfo.PREVIOUS_SCREEN.GROUP_SELECT);
+			stageInfoScript.SetPreviousMainMenuScreen((int)StageInfo.MAIN_MENU.SCREEN_GROUP);
 		else
-			stageInfoScript.SetPreviousMainMenuScreen(StageInfo.PREVIOUS_SCREEN.BASIC_MENU);
+			stageInfoScript.SetPreviousMainMenuScreen((int)StageInfo.MAIN_MENU.SCREEN_MAIN);
 
-		stageInfoScript.switchScene(StageInfo.ALL_SCENES.STORE, 0);
+		stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_INAPPSTORE, 0);
 	}
 
 	private void SaveScreenYPosition()

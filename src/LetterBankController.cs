@@ -102,7 +102,7 @@ public class LetterBankController : MonoBehaviour {
 
 		ShuffleLetterBank(true);
 
-		if(puzzleState != (int)LetterBank.PUZZLE_STATE.WIN_PUZZLE_COMPLETE)
+		if(puzzleState != (int)StageInfo.STAGE_STATE.COMPLETED)
 		{
 			animator_LetterBank.SetTrigger("spawn");
 			animator_Toolbar.SetTrigger("spawn");
@@ -361,7 +361,7 @@ public class LetterBankController : MonoBehaviour {
 		Destroy(capsule_delete);	// DELETE BUTTON
 		Destroy(capsule_disabled_tabs);
 
-		InitLetterBank(letterList, letterCountList, (int)LetterBank.PUZZLE_STATE.INIT_PUZZLE);
+		InitLetterBank(letterList, letterCountList, (int)StageInfo.STAGE_STATE.NEW);
 	}
 
 	#endregion

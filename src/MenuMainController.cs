@@ -58,8 +58,8 @@ public class MenuMainController : MonoBehaviour
 		GameObject stageInfo = GameObject.Find("LoadStageInfo");
 		StageInfo s_script = stageInfo.GetComponent<StageInfo>();
 
-		s_script.SetPreviousMainMenuScreen(StageInfo.PREVIOUS_SCREEN.OPTIONS);
-		s_script.switchScene(StageInfo.ALL_SCENES.OPTIONS, 0);
+		s_script.SetPreviousMainMenuScreen((int)StageInfo.MAIN_MENU.SCREEN_MAIN);
+		s_script.switchScene((int)StageInfo.SCENE_ID.SCREEN_OPTIONS, 0);
 	}
 	
 	void Update()

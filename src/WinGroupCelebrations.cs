@@ -37,7 +37,7 @@ public class WinGroupCelebrations : MonoBehaviour {
             stageInfoScript = g.GetComponent<StageInfo>();
         }
 
-        stageInfoScript.currentScene = (int)STAGEINFO_SCENE.GROUP_WIN;
+        stageInfoScript.currentScene = (int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN;
 
         InitFade();
     }
@@ -110,7 +110,7 @@ public class WinGroupCelebrations : MonoBehaviour {
     void QuitGame() {
         // LOADS SECTION 1 UPON EXIT
         if (stageInfoScript != null) {
-            stageInfoScript.switchScene((int)STAGEINFO_SCENE.LAUNCH_SCREEN, (int)LAUNCH_SCREEN_TRANSITION.FROM_COMPLETION);
+            stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_GROUP);
         }
        }
 

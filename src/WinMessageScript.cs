@@ -216,7 +216,7 @@ public class WinMessageScript : MonoBehaviour {
 
 	private void SpawnWinGroupCelebrations() {
         // just use scene manager
-        stageInfoScript.switchScene((int)STAGEINFO_SCENE.GROUP_WIN, (int)GROUP_WIN_TRANSITION.NORMAL);
+        stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN, (int)StageInfo.MAIN_MENU.SCREEN_GROUP);
 	}
 
 	private void CheckForGroupWin() {
@@ -252,29 +252,23 @@ public class WinMessageScript : MonoBehaviour {
         if (stageInfoScript != null) {
 
 
-            // The checks run in order: a return to achievements comes before a group win, which
-            // comes before the daily or normal return to the launch screen.
-            if (stageInfoScript.GetPreviousScene() == (int)STAGEINFO_SCENE.ACHIEVEMENTS) {
-                stageInfoScript.switchScene((int)STAGEINFO_SCENE.ACHIEVEMENTS, (int)ACHIEVEMENT_TRANSITION.WIN_COMPLETE);
+            // A group win comes before the daily or normal return to the menu.
+            if (groupBeat) {
+                SpawnWinGroupCelebrations();
             }
             else {
-                if (groupBeat) {
-                    SpawnWinGroupCelebrations();
+                if (stageInfoScript.isPuzzleDay()) {
+                    stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_GROUP);
                 }
                 else {
-                    if (stageInfoScript.isPuzzleDay()) {
-                        stageInfoScript.switchScene((int)STAGEINFO_SCENE.LAUNCH_SCREEN, (int)LAUNCH_SCREEN_TRANSITION.FROM_COMPLETION);
-                    }
-                    else {
-                        stageInfoScript.switchScene((int)STAGEINFO_SCENE.LAUNCH_SCREEN, (int)LAUNCH_SCREEN_TRANSITION.FROM_PLAY); // load the menu
-                    }
+                    stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_STAGES); // load the menu
                 }
             }
         }
         else {
             // Without a shared StageInfo, the fallback component switches the scene and is then
             // removed from this object.
-            temp_stageInfoScript.switchScene((int)STAGEINFO_SCENE.LAUNCH_SCREEN, (int)LAUNCH_SCREEN_TRANSITION.FROM_PLAY);
+            temp_stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_STAGES);
             Destroy(temp_stageInfoScript); // remove the temporary
         }
     }

@@ -1,0 +1,4 @@
+using Xunit;
+
+// the game keeps static state: one test at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
