@@ -150,8 +150,10 @@ namespace UnityEngine.UI {
 		public string text {
 			get { return value; }
 			set {
+				string old = this.value;
 				this.value = value ?? "";
 				if (textComponent != null) textComponent.text = this.value;
+				if (old != this.value) onValueChanged.Invoke(this.value);
 			}
 		}
 		public void ActivateInputField() { isFocused = true; }

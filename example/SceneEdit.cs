@@ -1,0 +1,12 @@
+// _edit: the puzzle editor.
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Layout
+{
+	static void Edit()
+	{
+		MainCamera();
+		Canvas();
+	}
+}
