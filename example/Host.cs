@@ -57,13 +57,13 @@ public static class Host
 		return !Player.quit;
 	}
 
-	// the N-th active object of that name
+	// the N-th active object of that name (a whole name that ends in a number is taken first)
 	static GameObject Named(string arg, out string name)
 	{
 		name = arg;
 		int n = 1;
 		int space = arg.LastIndexOf(' ');
-		if (space > 0 && int.TryParse(arg.Substring(space + 1), out n)) name = arg.Substring(0, space);
+		if (GameObject.Find(arg) == null && space > 0 && int.TryParse(arg.Substring(space + 1), out n)) name = arg.Substring(0, space);
 		else n = 1;
 		string wanted = name;
 		return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.name == wanted).Skip(n - 1).FirstOrDefault();

@@ -509,6 +509,7 @@ public class ButtonQuitGame : MonoBehaviour {
 				stageInfoScript.switchScene(4, 0);
 			} else {
 				AddHint(showVideoAd);
+				questionViewScript.PauseGame(false);
 			}
 		});
 		

@@ -416,6 +416,9 @@ public class QuestionViewController : MonoBehaviour
 			return;
 		}
 		
+		// before the answers are replayed: each one saves the puzzle data with the timer
+		timer = stageInfo.GetStageSeconds();
+		
 		if(puzzleState != 2)
 		{
 			if (stageInfo != null)
@@ -459,7 +462,6 @@ public class QuestionViewController : MonoBehaviour
 			
 			replayBillboardGotDisplayed = true;
 		}
-		timer = stageInfo.GetStageSeconds();
 		
 		
 	}

@@ -109,6 +109,10 @@ namespace UnityEngine {
 		}
 
 		public bool CompareTag(string t) { return tag == t; }
+		// every script on the object that has the method gets the call, public or not
+		public void SendMessage(string methodName) {
+			foreach (Component c in components.ToList()) Player.Call(c, methodName);
+		}
 
 		public static GameObject Find(string name) {
 			return Player.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
@@ -128,6 +132,7 @@ namespace UnityEngine {
 		public override string name { get { return go == null ? base.name : go.name; } set { if (go == null) base.name = value; else go.name = value; } }
 		public string tag { get { return go.tag; } set { go.tag = value; } }
 		public bool CompareTag(string t) { return go.CompareTag(t); }
+		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public T GetComponent<T>() { return go.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return go.GetComponent(type); }
 		public Component GetComponent(string type) { return go.GetComponent(type); }

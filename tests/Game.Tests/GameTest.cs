@@ -15,6 +15,8 @@ public abstract class GameTest : IDisposable
 		dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(dataPath);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
+		// no server on this machine's discard port: the game's web calls fail at once
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9");
 		Console.SetOut(log);
 		Player.Reset();
 	}
@@ -24,6 +26,7 @@ public abstract class GameTest : IDisposable
 		Player.Reset();
 		Console.SetOut(console);
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", null);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
 		try { Directory.Delete(dataPath, true); } catch (IOException) { }
 	}
 
