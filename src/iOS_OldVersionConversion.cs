@@ -61,6 +61,7 @@ public class iOS_OldVersionConversion : MonoBehaviour
 		}
 
 
+		ConvertToUpdate();
 
 
 		stageInfoScript.SetColor();
