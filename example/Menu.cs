@@ -108,6 +108,7 @@ public static partial class Layout
 		groupAttention.isForGroups = true;
 		groupAttention.anim_purchase_groups = groups.gameObject_GroupButtonAddMore.GetComponent<Animator>();
 
+		MenuStore(canvas, stagePanel, groupContent);
 		// the main panel's entry animation brings it in
 		mainMenu.MoveIn();
 

@@ -67,8 +67,8 @@ public class GroupButton_AddMore : MonoBehaviour {
 		
 		StageInfo stageInfoScript = stageInfo.GetComponent<StageInfo>();
 		
-		// Launch store and signal it's from the editor with flag 1
-		stageInfoScript.SetPreviousMainMenuScreen((int)StageInfo.MAIN_MENU.SCREEN_EDITOR_SELECT);
+		// Launch store; back returns to the group list
+		stageInfoScript.SetPreviousMainMenuScreen((int)StageInfo.MAIN_MENU.SCREEN_GROUP);
 		stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_INAPPSTORE, (int)StageInfo.MAIN_MENU.SCREEN_MAIN);
 	}
 }

@@ -67,6 +67,8 @@ public class MenuGroupController : MonoBehaviour
 		InitEditorLevels();
 
 		InitGroupButtons();
+
+		InitAddMoreGroupsButton();
 	}
 
 	private GameObject CreateButton(int buttonId)
