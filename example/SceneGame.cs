@@ -19,7 +19,6 @@ public static partial class Layout
 		Player.RegisterPrefab("Replay Billboard", ReplayBillboardPrefab);
 		Player.RegisterPrefab("LetterSplash_Win", LetterSplashWinPrefab);
 		Player.RegisterPrefab("Splash Letter Win", () => { GameObject g = Make("Splash Letter Win"); g.AddComponent<SplashLetter_win>().letter = g.AddComponent<TextMesh>(); return g; });
-		Player.RegisterPrefab("How To Play", HowToPlayPrefab);
 		Player.RegisterPrefab("Rules BG", () => { GameObject g = Make("Rules BG"); g.AddComponent<Image>(); return g; });
 		Player.RegisterPrefab("Game Help", () => Timed(Label("Game Help", null, "Type the answers with the letters below.").gameObject, 3f));
 	}
@@ -220,24 +219,6 @@ public static partial class Layout
 	{
 		GameObject g = Make("LetterSplash_Win");
 		g.AddComponent<SplashLetterEffect_win>().splashLetter = Prefab("Splash Letter Win");
-		return g;
-	}
-
-	// how to play: Escape plays its exit, whose end calls RulesExit.KillRules
-	static GameObject HowToPlayPrefab()
-	{
-		GameObject g = Make("How To Play");
-		g.AddComponent<HowToPlay>().gameObject_screenFade = Prefab("Screen Fade");
-		RulesExit rulesExit = g.AddComponent<RulesExit>();
-		Animator animator = g.AddComponent<Animator>();
-		animator.On("exit", () => rulesExit.SendMessage("KillRules"));
-		Label("t_title", g, "How To Play");
-		Label("t_rules", g, "Read each clue and tap the letters below to spell its answer. Every letter of the bank is used. Stuck? Use a hint.");
-		Button back = Btn("b_back", g, "Back");
-		EscapeBackButton_Rules escape = g.AddComponent<EscapeBackButton_Rules>();
-		escape.animator_button = back.gameObject.AddComponent<Animator>();
-		escape.animator_rules = animator;
-		escape.au_backButton = g.AddComponent<AudioSource>();
 		return g;
 	}
 

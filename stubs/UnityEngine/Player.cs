@@ -51,6 +51,8 @@ namespace UnityEngine {
 
 		// a clean player for a new start: everything gone, time at 0
 		public static void Reset() {
+			// as at the app's end: every live script gets OnDisable and OnDestroy
+			foreach (GameObject root in objects.Where(g => g.transform.parent == null).ToList()) DestroyNow(root);
 			foreach (GameObject g in objects.ToList()) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear();
 			templates.Clear();
