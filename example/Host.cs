@@ -51,6 +51,10 @@ public static class Host
 				Player.Frame();
 				break;
 			case "screen": output.Write(Screen()); break;
+			case "crunch": // bundles the puzzle files into GAME_DATA_PATH/gameData.dat (File_PuzzleData runs it in Start)
+				new GameObject("Puzzle Data").AddComponent<File_PuzzleData>();
+				Player.Frame();
+				break;
 			case "quit": Stop(); break;
 			default: output.WriteLine("unknown command: " + words[0]); break;
 		}

@@ -69,6 +69,7 @@ public class File_PuzzleData : MonoBehaviour {
 
     void Start()
     {
+        CrunchPuzzleFiles();
     }
 
     void CrunchPuzzleFiles()

@@ -356,7 +356,8 @@ public class ReadFile : MonoBehaviour {
 			// load standard game puzzles
 			if (false == stageInfoScript.isUserGroup () && false == stageInfoScript.isPuzzleDay () && false == stageInfoScript.isDownloadGroup ()) {
 
-				puzzleState = stageInfoScript.GetStageState (stageInfoScript.getCurrentStageNumber ());
+				// bundling (isForPuzzleInfo) reads every group, bought or not: it keeps no play state
+				puzzleState = isForPuzzleInfo ? 0 : stageInfoScript.GetStageState (stageInfoScript.getCurrentStageNumber ());
 				fullName = "Puzzles/" + group + "/" + filename;
 				bindata = (TextAsset)Resources.Load (fullName, typeof(TextAsset));
 				reader = new StringReader (bindata.text);
