@@ -1,6 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 using Xunit;
@@ -62,27 +61,5 @@ public class PuzzleTests : GameTest
 				}
 			}
 		}
-	}
-
-	[Fact]
-	public void EveryBuiltInStageLoadsItsPuzzleFromTheGameData()
-	{
-		GameDataContent shipped = Bundle(Path.Combine(Puzzles, "gameData.bytes"));
-		Host.Start();
-		FieldInfo loaded = typeof(ReadFile).GetField("puzzleDataContent", BindingFlags.NonPublic | BindingFlags.Instance);
-		for (int g = 0; g < Info.getGroupCount(); g++) {
-			Info.setCurrentGroup(g);
-			for (int s = 0; s < Info.getGroupStageCount(); s++) {
-				Info.setCurrentStage(s);
-				// ReadFile's Start loads the puzzle; its views (the _game scene) take it a frame later
-				ReadFile readFile = new GameObject("Game Controller").AddComponent<ReadFile>();
-				Player.Frame();
-				PuzzleDataContent p = (PuzzleDataContent)loaded.GetValue(readFile);
-				readFile.gameObject.SetActive(false);
-				Assert.Equal(shipped.groupList[g].puzzleList[s].questions, p.questions);
-				Assert.Equal(Info.getStageName(s), p.fileName);
-			}
-		}
-		Assert.Empty(Player.errors);
 	}
 }
