@@ -1,15 +1,10 @@
 // _menu's editor list: EditSelectController on the object tagged EditorSelect, its new and delete
-// buttons, and the puzzle button prefab tagged editPuzzleButtons.
+// buttons, and the puzzle button prefab tagged editPuzzleButtons (its prefabs are registered in SceneEdit.cs).
 using UnityEngine;
 using UnityEngine.UI;
 
 public static partial class Layout
 {
-	static void RegisterEditPrefabs()
-	{
-		Player.RegisterPrefab("Puzzle Edit Button", PuzzleEditButtonPrefab);
-	}
-
 	static GameObject EditorSelectPanel(GameObject canvas, MenuEditController editMenu, GroupButton_Users myPuzzles)
 	{
 		GameObject panel = Inactive(Make("Panel_EditorSelect", canvas, "EditorSelect"));
@@ -21,11 +16,18 @@ public static partial class Layout
 		select.gameObject_InProgress = Make("In Progress", scroll);
 		select.t_inProgress = Label("t_inProgress", select.gameObject_InProgress);
 		select.gameObject_CompletedPuzzles = Make("Completed", scroll);
+		Label("t_completed", select.gameObject_CompletedPuzzles, "Completed puzzles");
 		select.gameObject_NoPuzzlesBillboard = Inactive(Make("No Puzzles", panel));
 		Label("Text", select.gameObject_NoPuzzlesBillboard, "Make your own puzzles!");
 		select.gameObject_b_PuzzleEditButton = Prefab("Puzzle Edit Button");
 		select.gameObject_addButton = EditNewButton("b_new", panel, select, 0);
 		select.gameObject_deleteButton = EditNewButton("b_delete", panel, select, 1);
+
+		// back from the editor, the list opens where it was left
+		ScrollViewPosition position = scroll.AddComponent<ScrollViewPosition>();
+		position.scrollRect = select.scrollRect;
+		position.isEditorSelect = true;
+		editMenu.animator.On("begin_in", position.SetStartPosition, 0.1f);
 		return panel;
 	}
 
@@ -39,20 +41,23 @@ public static partial class Layout
 		return b.gameObject;
 	}
 
+	// one puzzle of the list: its name opens it in the editor; percentage, or submit and share once complete; delete
 	static GameObject PuzzleEditButtonPrefab()
 	{
 		GameObject g = Make("Puzzle Edit Button", null, "editPuzzleButtons");
+		g.AddComponent<LayoutElement>().preferredHeight = 150f;
 		ButtonPuzzleEdit edit = g.AddComponent<ButtonPuzzleEdit>();
-		edit.b_puzzleButton = Btn("b_puzzle", g);
+		edit.b_puzzleButton = Btn("b_puzzle", g, null, edit.buttonPressedAction);
 		edit.t_buttonName = Label("t_name", edit.b_puzzleButton.gameObject);
 		edit.gameObject_percentage = Make("Percentage", g);
 		edit.t_percentage = Label("t_percentage", g);
 		edit.img_percentage = Make<Image>("img_percentage", edit.gameObject_percentage);
-		edit.b_submit = Btn("b_submit", g);
+		edit.b_submit = Btn("b_submit", g, null, edit.Handle_SubmitButton);
 		edit.t_submit = Label("Text", edit.b_submit.gameObject, "Submit");
-		edit.b_share = Btn("b_share", g, "Share");
+		edit.b_share = Btn("b_share", g, "Share", edit.ShareWithOthers);
+		Inactive(edit.b_share.gameObject);
 		edit.t_shareCode = Label("t_shareCode", g);
-		edit.b_delete = Btn("b_delete", g, "Delete");
+		edit.b_delete = Btn("b_deletePuzzle", g, "Delete", edit.DeletePuzzle);
 		edit.img_button_submit = new Sprite();
 		edit.img_button_cancel = new Sprite();
 		edit.img_button_error = new Sprite();

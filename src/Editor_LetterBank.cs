@@ -186,6 +186,7 @@ public class Editor_LetterBank : MonoBehaviour {
 
         // Check if word is the same as prevWord, if so then return. Do this before removing the word.
         word = RemoveDiacritics(word);
+        prevWord = RemoveDiacritics(prevWord);
         if(word == prevWord) {
             return true;
         }

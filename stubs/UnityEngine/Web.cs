@@ -32,7 +32,7 @@ namespace UnityEngine {
 			bytes = new byte[0];
 			try {
 				if (url.StartsWith("file://")) {
-					bytes = File.ReadAllBytes(url.Substring("file://".Length));
+					bytes = File.ReadAllBytes(Uri.UnescapeDataString(url.Substring("file://".Length)));
 					return;
 				}
 				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Redirect(url));
