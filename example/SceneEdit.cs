@@ -33,10 +33,10 @@ public static partial class Layout
 		((RectTransform)bank.gameObject_LetterBankView.transform).sizeDelta = new Vector2(720, 240);
 		bank.gameObject_letterBank = Make("Letter Bank", bank.gameObject_LetterBankView);
 		((RectTransform)bank.gameObject_letterBank.transform).sizeDelta = new Vector2(700, 200);
-		bank.gameObject_capsule = Prefab("Capsule - Editor");
-		bank.gameObject_capsule_disabled = Prefab("Capsule Disabled - Editor");
+		bank.gameObject_capsule = Prefab("Capsule");
+		bank.gameObject_capsule_disabled = Prefab("Capsule Disabled");
 		bank.gameObject_errorMessage = Prefab("Missing");
-		bank.gameObject_GameHelp = Prefab("Game Help");
+		bank.gameObject_GameHelp = Prefab("Game Help - Editor");
 
 		// the toolbar: percentage, name, author, quit / reset / test / help
 		GameObject toolbarPanel = Make("Panel - toolbar", canvas);
@@ -89,25 +89,8 @@ public static partial class Layout
 	static void RegisterEditPrefabs()
 	{
 		Player.RegisterPrefab("Puzzle Edit Button", PuzzleEditButtonPrefab);
-		Player.RegisterPrefab("Capsule - Editor", EditorCapsulePrefab);
-		Player.RegisterPrefab("Capsule Disabled - Editor", () => Make<Image>("Capsule Disabled").gameObject);
 		Player.RegisterPrefab("Missing", MissingPrefab);
-		Player.RegisterPrefab("Game Help", GameHelpPrefab);
-	}
-
-	// a letter capsule of the editor's bank: letter and count
-	static GameObject EditorCapsulePrefab()
-	{
-		Button b = Btn("Capsule - Editor", null);
-		GameObject g = b.gameObject;
-		((RectTransform)g.transform).sizeDelta = new Vector2(90, 90);
-		g.AddComponent<Animator>();
-		CapsuleButtonBehavior capsule = g.AddComponent<CapsuleButtonBehavior>();
-		capsule.gameObject_Letter_String = Label("t_letter", g);
-		capsule.gameObject_LetterCount = Label("t_count", g).gameObject;
-		capsule.audio_Pressed = g.AddComponent<AudioSource>();
-		b.onClick.AddListener(capsule.buttonPressedAction);
-		return g;
+		Player.RegisterPrefab("Game Help - Editor", () => GameHelpPrefab(true));
 	}
 
 	// an editor message (Editor_Error), also the "MISSING!" mark on an empty letter place; it goes after a while
@@ -122,12 +105,12 @@ public static partial class Layout
 		return g;
 	}
 
-	// the letter bank's help bubble: its button opens the editor's help screen
-	static GameObject GameHelpPrefab()
+	// the help bubble of a double tap on the clues or the letter bank: its button opens the help
+	static GameObject GameHelpPrefab(bool editor)
 	{
 		Button b = Btn("Game Help", null, "Tap for help");
 		Game_Help help = b.gameObject.AddComponent<Game_Help>();
-		b.onClick.AddListener(help.buttonPressedAction_Editor);
-		return b.gameObject;
+		b.onClick.AddListener(editor ? (UnityEngine.Events.UnityAction)help.buttonPressedAction_Editor : help.buttonPressedAction);
+		return Timed(b.gameObject, 5f);
 	}
 }

@@ -20,7 +20,7 @@ public static partial class Layout
 		Player.RegisterPrefab("LetterSplash_Win", LetterSplashWinPrefab);
 		Player.RegisterPrefab("Splash Letter Win", () => { GameObject g = Make("Splash Letter Win"); g.AddComponent<SplashLetter_win>().letter = g.AddComponent<TextMesh>(); return g; });
 		Player.RegisterPrefab("Rules BG", () => { GameObject g = Make("Rules BG"); g.AddComponent<Image>(); return g; });
-		Player.RegisterPrefab("Game Help", () => Timed(Label("Game Help", null, "Type the answers with the letters below.").gameObject, 3f));
+		Player.RegisterPrefab("Game Help", () => GameHelpPrefab(false));
 	}
 
 	// an effect that removes itself after a while

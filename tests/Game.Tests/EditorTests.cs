@@ -135,22 +135,34 @@ public class EditorTests : GameTest
 	}
 
 	[Fact]
-	public void TheToolbarsTestSavesThePuzzleAndOpensTheGame()
+	public void TheToolbarsTestPlaysThePuzzleAndItsQuitReturnsToTheEditor()
 	{
 		OpenEditorList();
+		Info.SetGameVisited(true);
 		NewPuzzle();
-		Run("type if_answer1 cat", "tap b_test", "wait 0.5");
+		Run("type if_clue1 Purrs", "type if_answer1 cat", "tap b_test", "wait 0.5");
 		Assert.Contains("Dialog Box - Test/t_title: Test Puzzle", Run("screen"));
-		Run("tap b_left", "wait 0.5");
+		Run("tap b_left", "wait 3");
 		Assert.Equal("_game", Player.sceneName);
-		Assert.Equal("Edit file 1", EditorVariables.GetPuzzleFilename());
 		Assert.Contains("#answers#\nCAT\n", File.ReadAllText(Path.Combine(Folder, "Edit file 1.txt")));
+		Assert.Contains("Clue 1/Question: Purrs", Run("screen"));
+		Run("tap Letter C", "tap Letter A", "tap Letter T", "wait 1");
+		Assert.Contains("Clue 1/Answer: CAT", Run("screen"));
+
+		Run("tap b_quit", "wait 0.5");
+		Assert.Contains("Dialog Box - Edit/t_title: Exit Testing", Run("screen"));
+		Run("tap b_left", "wait 1.5");
+		Assert.Equal("_edit", Player.sceneName);
+		Assert.Equal("Purrs", Find<InputField>("if_clue1").text);
+		Assert.Equal("C1 A1 T1", Bank());
+		Assert.Empty(Player.errors);
 	}
 
 	[Fact]
-	public void ACompletePuzzleIsListedUnderMyPuzzles()
+	public void ACompletePuzzleIsListedUnderMyPuzzlesAndPlays()
 	{
 		OpenEditorList();
+		Info.SetGameVisited(true);
 		NewPuzzle();
 		Fill(8);
 		Assert.Equal("100%", Percentage);
@@ -164,6 +176,12 @@ public class EditorTests : GameTest
 		Assert.Contains("b_myPuzzles/t_count: 1", Run("screen"));
 		Run("tap b_myPuzzles", "wait 1");
 		Assert.Contains("Content/Stage 1/StageName/t_stageName: Animals", Run("screen"));
+
+		Run("tap Stage 1", "wait 3");
+		Assert.Equal("_game", Player.sceneName);
+		foreach (string answer in answers) { Run(answer.Select(c => "tap Letter " + c).ToArray()); Run("wait 1.2"); }
+		Run("wait 1");
+		Assert.Contains("Win Message(Clone)/t_time: 00:", Run("screen"));
 		Assert.Empty(Player.errors);
 	}
 
