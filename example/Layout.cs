@@ -34,6 +34,7 @@ public static partial class Layout
 		RegisterOptionsPrefabs();
 		RegisterStorePrefabs();
 		RegisterEditPrefabs();
+		RegisterSharePrefabs();
 	}
 
 	// ---- helpers: an object with its name, parent and tag; a component on a new object
@@ -98,6 +99,7 @@ public static partial class Layout
 		MainCamera();
 		GameObject stageInfo = Make("LoadStageInfo");
 		stageInfo.AddComponent<StageInfo>().gameObject_screenFade = Prefab("Screen Fade");
+		stageInfo.GetComponent<StageInfo>().currentScene = (int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU; // the splash goes straight to the menu
 		stageInfo.AddComponent<RateMe>();
 		Make<Singleton>("Singleton");
 		Make<ColorTheme>("ColorTheme");

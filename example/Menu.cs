@@ -109,6 +109,7 @@ public static partial class Layout
 		groupAttention.anim_purchase_groups = groups.gameObject_GroupButtonAddMore.GetComponent<Animator>();
 
 		MenuStore(canvas, stagePanel, groupContent);
+		ShareAppButton(groupContent);
 		// the main panel's entry animation brings it in
 		mainMenu.MoveIn();
 

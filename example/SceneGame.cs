@@ -45,6 +45,7 @@ public static partial class Layout
 		QuestionViewController questions = controller.AddComponent<QuestionViewController>();
 		LetterBankController letterBank = controller.AddComponent<LetterBankController>();
 		AdMob adMob = Make<AdMob>("AdMob");
+		WinPreviewCanvas();
 
 		// the clues: number, clue, answer (or "N  Letters") and hint of each
 		GameObject questionsView = Make("Panel - Questions", canvas);
@@ -185,7 +186,7 @@ public static partial class Layout
 
 	static GameObject WinMessagePrefab()
 	{
-		GameObject g = Make("Win Message");
+		GameObject g = Make("Win Message", null, "WinScreen");
 		WinMessageScript win = g.AddComponent<WinMessageScript>();
 		win.winMessage = Label("t_message", g);
 		win.winMessage_shadow = Label("t_message_shadow", g);
@@ -197,6 +198,7 @@ public static partial class Layout
 		ShareGame shareGame = share.gameObject.AddComponent<ShareGame>();
 		shareGame.stageVictory = true;
 		shareGame.miniButtonID = 1;
+		shareGame.gameObject_previewGenerator = Prefab("Panel - Preview Generator");
 		share.onClick.AddListener(shareGame.Handle_MiniButton);
 		win.gameObject_shareButton = share.gameObject;
 		return g;
@@ -227,7 +229,7 @@ public static partial class Layout
 		MainCamera();
 		GameObject canvas = Canvas();
 		Make<BackgroundGradient>("Canvas - background").gradientMaterial = new Material();
-		WinGroupCelebrations win = Make<WinGroupCelebrations>("Group Win", canvas);
+		WinGroupCelebrations win = Make<WinGroupCelebrations>("Group Win", canvas, "WinScreen");
 		win.t_groupName = Label("t_groupName", win.gameObject);
 		win.gameObject_screenFade = Prefab("Screen Fade");
 		Button share = Btn("b_share", win.gameObject, "Share");

@@ -327,7 +327,7 @@ public class ShareChooseMethod : MonoBehaviour
 		}
 		
 		string groupName = stageInfo.getCurrentGroupName();
-		string stageNumber = stageInfo.getCurrentStageNumber().ToString();
+		string stageNumber = (stageInfo.getCurrentStageNumber() + 1).ToString();
 		string message = string.Empty;
 		
 		if(groupVictory == true)

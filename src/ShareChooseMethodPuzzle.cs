@@ -397,7 +397,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
         string message = string.Empty;
 
         groupName = stageInfo.getCurrentGroupName();
-        stageNumber = stageInfo.getCurrentStageNumber().ToString();
+        stageNumber = (stageInfo.getCurrentStageNumber() + 1).ToString();
 
         if (groupVictory)
         {

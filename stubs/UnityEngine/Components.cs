@@ -10,6 +10,9 @@ namespace UnityEngine {
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		readonly List<Tuple<string, object, float, Action>> events = new List<Tuple<string, object, float, Action>>();
 		public float speed = 1f;
+		// the controller's default state, played when the Animator is enabled; the layout registers its events with On
+		public string defaultState;
+		void OnEnable() { if (defaultState != null) Play(defaultState); }
 
 		// the layout's part: when the parameter is set (to that value, if one is given), run the call a little later
 		public void On(string parameter, Action action, float delay = 0.25f) { events.Add(Tuple.Create(parameter, (object)null, delay, action)); }

@@ -12,6 +12,8 @@ namespace UnityEngine {
 			this.className = className;
 			if (className != "android.content.Intent" || args.Length > 0) Debug.Log("Android: new " + className + "(" + Describe(args) + ")");
 		}
+		// a class, or an object that a call or a static field hands back: printed where it is used, not when made
+		protected AndroidJavaObject(string className, bool quiet) { this.className = className; }
 
 		internal static string Describe(object[] args) {
 			return string.Join(", ", args.Select(a => a is AndroidJavaObject o ? o.ToString() : a is string s ? "\"" + s + "\"" : Convert.ToString(a)));
@@ -25,13 +27,13 @@ namespace UnityEngine {
 		public void CallStatic(string method, params object[] args) { Debug.Log("Android: " + className + "." + method + "(" + Describe(args) + ")"); }
 		public T CallStatic<T>(string method, params object[] args) {
 			CallStatic(method, args);
-			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + method + "(" + Describe(args) + ")");
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + method + "(" + Describe(args) + ")", true);
 			return default(T);
 		}
 		// a static field: its Java name, as the constants of Intent are read
 		public T GetStatic<T>(string field) {
 			if (typeof(T) == typeof(string)) return (T)(object)(className + "." + field);
-			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + field);
+			if (typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(className + "." + field, true);
 			return default(T);
 		}
 		public override string ToString() { return className; }
@@ -39,7 +41,7 @@ namespace UnityEngine {
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject {
-		public AndroidJavaClass(string className) : base(className) { }
+		public AndroidJavaClass(string className) : base(className, true) { }
 	}
 }
 
