@@ -55,7 +55,7 @@ public static partial class Layout
 		GameObject groupScroll = Make("Scroll View - Groups", groupPanel);
 		ScrollRect groupScrollRect = groupScroll.AddComponent<ScrollRect>();
 		GameObject groupContent = Make("Content", groupScroll, "GroupSelectView");
-		GameObject puzzleOfDay = PuzzleOfDayButton(groupContent, canvas);
+		GameObject puzzleOfDay = PuzzleOfDayButton(groupContent, groupPanel);
 		GroupButton_Users myPuzzles = MyPuzzlesButton(groupContent);
 		MenuGroupController groups = groupContent.AddComponent<MenuGroupController>();
 		groups.scrollRect = groupScrollRect;
@@ -109,6 +109,7 @@ public static partial class Layout
 		groupAttention.anim_purchase_groups = groups.gameObject_GroupButtonAddMore.GetComponent<Animator>();
 
 		MenuStore(canvas, stagePanel, groupContent);
+		MenuSearch(stagePanel, stageMenu);
 		// the main panel's entry animation brings it in
 		mainMenu.MoveIn();
 
@@ -184,7 +185,7 @@ public static partial class Layout
 		return b.gameObject;
 	}
 
-	static GameObject PuzzleOfDayButton(GameObject parent, GameObject canvas)
+	static GameObject PuzzleOfDayButton(GameObject parent, GameObject panel)
 	{
 		Button b = Btn("b_puzzleOfDay", parent);
 		GameObject g = b.gameObject;
@@ -201,7 +202,7 @@ public static partial class Layout
 		day.gamObj_Error = Make("ERROR", g);
 		day.img_spinner = Inactive(Make("img_spinner", g)).AddComponent<Image>();
 		day.img_button_error = new Sprite();
-		day.gamObj_Canvas = g;
+		day.gamObj_Canvas = panel;	// its network error dialog goes beside the panel, in the canvas
 		day.part_correctAnswer = Prefab("Particles");
 		b.onClick.AddListener(day.buttonPressedAction);
 		return g;

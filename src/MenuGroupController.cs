@@ -229,6 +229,9 @@ public class MenuGroupController : MonoBehaviour
 			
 			obj.GetComponent<GroupButtonBehavior>().InitButtonProgressData(false);
 		}
+
+		// the daily button checks the server again: its check stops while the list is hidden
+		gameObject_GroupButtonPuzzleDay.GetComponent<GroupButton_PuzzleOfDay>().InitButtonState();
 	}
 
 	public void PauseTouch()
