@@ -182,6 +182,34 @@ public class ServerTests : GameTest
 		Assert.Empty(Player.errors);
 	}
 
+	// the editor's submit: the server keeps the puzzle under a new code, and the download by that code brings it back
+	[Fact]
+	public void ASubmittedPuzzleCanBeDownloadedByItsCode()
+	{
+		string text = File.ReadAllText(Path.Combine(Application.dataPath, "Resources", "Puzzles", "Group I", "puzzle-1.txt"));
+		string file = Path.Combine(dataPath, "Editor Files", "Riddles.txt");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllText(file, text.Replace("#id#\npuzzle-1", "#id#\nRiddles").Replace("Puzzle Team", "Ann"));
+		SaveWithWins(3);
+		StartGame();
+		Run("tap b_edit", "wait 1", "tap b_submit", "wait 0.5");
+		Assert.Contains("Dialog Box - Submit Stage/t_title: Submit Masterpiece", Run("screen"));
+		Run("tap b_left", "wait 0.5");
+
+		string code = File.ReadAllLines(file).SkipWhile(l => l != "#folderID#").Skip(1).First();
+		Assert.Matches("^[A-Z0-9]{6}$", code);
+		Assert.Contains("#submitted#\n1\n", File.ReadAllText(file));
+		Assert.Contains("b_submit/Text: " + code, Run("screen"));
+		Assert.True(File.Exists(Path.Combine(serverFolder, "User Submit", "download", code, "Riddles.txt")));
+		Run("wait 1.5");
+		Assert.Contains("Dialog Box - Share/t_message: Puzzle submitted with share code: " + code + ".", Run("screen"));
+
+		Run("tap b_right", "wait 1", "tap b_back - Edit", "wait 1", "tap b_downloads", "wait 1");
+		Run("type if_searchCode " + code, "wait 0.1", "tap b_add", "wait 1");
+		Assert.Contains("Stage 1/t_author: Ann", Run("screen"));
+		Assert.Empty(Player.errors);
+	}
+
 	[Fact]
 	public void WithoutTheServerTheDailyButtonAndTheSearchReportANetworkError()
 	{

@@ -88,8 +88,7 @@ public class ShareTests : GameTest
 		StartGame();
 		Info.switchScene(1, 3);
 		Run("wait 1");
-		UnityEngine.Object.FindObjectOfType<ButtonPuzzleEdit>().Handle_SubmitButton();
-		Run("wait 0.5");
+		Run("tap b_submit", "wait 0.5");
 		Assert.Contains("Dialog Box - Share/t_message: Puzzle submitted with share code: K7Q2ZP.", Run("screen"));
 
 		Run("tap b_left", "wait 3");
