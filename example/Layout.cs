@@ -132,14 +132,19 @@ public static partial class Layout
 		db.au_rightButton = root.AddComponent<AudioSource>();
 		db.dialogTitle = Label("t_title", root);
 		db.dialogMessage = Label("t_message", root);
-		db.button_l = Btn("b_left", root, "");
-		db.animator_l = db.button_l.gameObject.AddComponent<Animator>();
-		db.img_l = Make<Image>("img", db.button_l.gameObject);
-		db.button_r = Btn("b_right", root, "");
-		db.animator_r = db.button_r.gameObject.AddComponent<Animator>();
-		db.img_r = Make<Image>("img", db.button_r.gameObject);
+		db.button_l = DialogButton("b_left", root, "", out db.animator_l, out db.img_l);
+		db.button_r = DialogButton("b_right", root, "", out db.animator_r, out db.img_r);
 		db.gameObject_rightButton = db.button_r.gameObject;
 		return root;
+	}
+
+	// a dialog's button: its label, its image and the Animator its press plays
+	static Button DialogButton(string name, GameObject parent, string label, out Animator pressed, out Image img)
+	{
+		Button b = Btn(name, parent, label);
+		pressed = b.gameObject.AddComponent<Animator>();
+		img = Make<Image>("img", b.gameObject);
+		return b;
 	}
 
 	static GameObject DialogBox3()
@@ -152,13 +157,11 @@ public static partial class Layout
 		db.au_rightButton = root.AddComponent<AudioSource>();
 		db.dialogTitle = Label("t_title", root);
 		db.dialogMessage = Label("t_message", root);
-		db.button_t = Btn("b_top", root, "");
-		db.animator_t = db.button_t.gameObject.AddComponent<Animator>();
-		db.button_m = Btn("b_mid", root, "");
-		db.animator_m = db.button_m.gameObject.AddComponent<Animator>();
+		Image img;
+		db.button_t = DialogButton("b_top", root, "", out db.animator_t, out img);
+		db.button_m = DialogButton("b_mid", root, "", out db.animator_m, out img);
 		db.gameObject_midButton = db.button_m.gameObject;
-		db.button_b = Btn("b_bot", root, "");
-		db.animator_b = db.button_b.gameObject.AddComponent<Animator>();
+		db.button_b = DialogButton("b_bot", root, "", out db.animator_b, out img);
 		db.gameObject_botButton = db.button_b.gameObject;
 		return root;
 	}

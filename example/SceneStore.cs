@@ -55,12 +55,8 @@ public static partial class Layout
 		db.animator.On("exit", true, db.DismissDialogBox);
 		db.au_leftButton = root.AddComponent<AudioSource>();
 		db.au_rightButton = root.AddComponent<AudioSource>();
-		db.button_l = Btn("b_promo_get", root, "Get it");
-		db.animator_l = db.button_l.gameObject.AddComponent<Animator>();
-		db.img_l = Make<Image>("img", db.button_l.gameObject);
-		db.button_r = Btn("b_promo_close", root, "Close");
-		db.animator_r = db.button_r.gameObject.AddComponent<Animator>();
-		db.img_r = Make<Image>("img", db.button_r.gameObject);
+		db.button_l = DialogButton("b_promo_get", root, "Get it", out db.animator_l, out db.img_l);
+		db.button_r = DialogButton("b_promo_close", root, "Close", out db.animator_r, out db.img_r);
 		db.gameObject_rightButton = db.button_r.gameObject;
 		return root;
 	}

@@ -42,12 +42,8 @@ public static partial class Layout
 		db.dialogTitle = Label("t_title", root);
 		db.dialogMessage = Label("t_message", root);
 		GameObject buttons = Make("Dialog Buttons", root);
-		db.button_l = Btn("b_left", buttons, "");
-		db.animator_l = db.button_l.gameObject.AddComponent<Animator>();
-		db.img_l = Make<Image>("img", db.button_l.gameObject);
-		db.button_r = Btn("b_right", buttons, "");
-		db.animator_r = db.button_r.gameObject.AddComponent<Animator>();
-		db.img_r = Make<Image>("img", db.button_r.gameObject);
+		db.button_l = DialogButton("b_left", buttons, "", out db.animator_l, out db.img_l);
+		db.button_r = DialogButton("b_right", buttons, "", out db.animator_r, out db.img_r);
 		db.gameObject_rightButton = db.button_r.gameObject;
 
 		ShareChooseMethod method = root.AddComponent<ShareChooseMethod>();
