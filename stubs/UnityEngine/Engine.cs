@@ -15,11 +15,11 @@ namespace UnityEngine {
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
-		public static string bundleIdentifier = "com.example.clueword";
+		public static string bundleIdentifier = "com.example.wordpuzzle";
 		public static string persistentDataPath {
 			get {
 				string path = Environment.GetEnvironmentVariable("GAME_DATA_PATH");
-				if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".clueword");
+				if (string.IsNullOrEmpty(path)) path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".wordpuzzle");
 				Directory.CreateDirectory(path);
 				return path;
 			}

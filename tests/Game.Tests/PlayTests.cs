@@ -30,6 +30,9 @@ public class PlayTests : GameTest
 		return Run(word.Select(c => "tap Letter " + c).ToArray());
 	}
 
+	// the very first game's welcome dialog
+	static bool Welcome() { return UnityEngine.Object.FindObjectsOfType<DialogBoxScript>().Any(d => d.name.StartsWith("Dialog Box - Welcom")); }
+
 	static Text Answer(int clue) { return GameObject.Find("Clue " + (clue + 1)).transform.Find("Answer").GetComponent<Text>(); }
 	static string Typed { get { return Find<Text>("t_answer").text; } }
 	static int Count(char letter) { return GameObject.Find("Letter " + letter).GetComponent<CapsuleButtonBehavior>().GetLetterCount(); }
@@ -234,7 +237,7 @@ public class PlayTests : GameTest
 	{
 		OpenStage(0, true);
 		Run("wait 1");
-		Assert.NotNull(GameObject.Find("Dialog Box - Welcom to Clue Word"));
+		Assert.True(Welcome());
 		Run("tap b_left", "wait 1");
 
 		Run("tap b_help", "wait 0.5");
@@ -246,7 +249,7 @@ public class PlayTests : GameTest
 		Assert.Equal("_game", Player.sceneName);
 
 		Run("tap b_quit", "wait 0.5", "tap b_left", "wait 1", "tap Stage 2", "wait 3");
-		Assert.Null(GameObject.Find("Dialog Box - Welcom to Clue Word"));
+		Assert.False(Welcome());
 		Assert.Empty(Player.errors);
 	}
 
