@@ -9,7 +9,6 @@ namespace UnityEngine {
 	public class Animator : Behaviour {
 		readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 		readonly List<Tuple<string, object, float, Action>> events = new List<Tuple<string, object, float, Action>>();
-		public float speed = 1f;
 		// the controller's default state, played when the Animator is enabled; the layout registers its events with On
 		public string defaultState;
 		void OnEnable() { if (defaultState != null) Play(defaultState); }
@@ -25,28 +24,16 @@ namespace UnityEngine {
 			}
 		}
 		public void SetTrigger(string name) { Set(name, true); }
-		public void ResetTrigger(string name) { parameters[name] = false; }
 		public void SetBool(string name, bool value) { Set(name, value); }
 		public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool b && b; }
-		public void SetInteger(string name, int value) { Set(name, value); }
-		public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int i ? i : 0; }
-		public void SetFloat(string name, float value) { Set(name, value); }
-		public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float f ? f : 0f; }
 		public void Play(string state) { Set(state, true); }
 	}
 
 	public class AudioClip : Object { }
 
 	public class AudioSource : Behaviour {
-		public AudioClip clip;
-		public float volume = 1f;
-		public float pitch = 1f;
-		public bool mute, loop, playOnAwake;
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
+		public void Play() { }
 		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class Camera : Behaviour {
@@ -61,7 +48,6 @@ namespace UnityEngine {
 	}
 
 	public class Canvas : Behaviour {
-		public int sortingOrder;
 		public bool overrideSorting;
 	}
 
@@ -73,26 +59,9 @@ namespace UnityEngine {
 		public Mesh mesh = new Mesh();
 	}
 
-	public class CanvasGroup : Component {
-		public float alpha = 1f;
-		public bool interactable = true;
-		public bool blocksRaycasts = true;
-	}
-
-	public class Renderer : Component {
-		public bool enabled = true;
-		public Material material = new Material();
-	}
-	public class SpriteRenderer : Renderer {
-		public Sprite sprite;
-		public Color color = Color.white;
-	}
-	public class MeshRenderer : Renderer { }
-
 	public class TextMesh : Component {
 		public string text = "";
 		public Color color = Color.white;
-		public float characterSize = 1f;
 	}
 
 	public class Material : Object {

@@ -8,12 +8,10 @@ using System.Linq;
 
 namespace UnityEngine {
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
 	public enum KeyCode { None, Escape, Return, Space, Backspace }
 
 	public static class Application {
 		public static int targetFrameRate = -1;
-		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static bool isEditor { get { return false; } }
 		public static string bundleIdentifier = "com.example.wordpuzzle";
 		public static string persistentDataPath {
@@ -26,8 +24,6 @@ namespace UnityEngine {
 		}
 		// the folder holding Resources/
 		public static string dataPath { get { return AppContext.BaseDirectory.TrimEnd('/', '\\'); } }
-		public static int loadedLevel { get { return Player.sceneIndex; } }
-		public static string loadedLevelName { get { return Player.sceneName; } }
 
 		public static void LoadLevel(int index) { Player.RequestLevel(index); }
 		public static void LoadLevel(string name) { Player.RequestLevel(Player.SceneIndex(name)); }
@@ -52,25 +48,21 @@ namespace UnityEngine {
 		public const float frame = 1f / 60f;
 		public static float time { get; private set; }
 		public static float deltaTime { get { return frame; } }
-		public static float timeSinceLevelLoad { get { return time; } }
-		public static float realtimeSinceStartup { get { return time; } }
-		public static float timeScale = 1f;
 		public static int frameCount { get; private set; }
 		internal static void Advance() { frameCount++; time = frameCount * frame; }
-		internal static void Reset() { frameCount = 0; time = 0; timeScale = 1f; Random.Reset(); }
+		internal static void Reset() { frameCount = 0; time = 0; Random.Reset(); }
 	}
 
 	// fed for one frame by the host
 	public static class Input {
 		static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
-		static bool mouseDown, mouseUp;
+		static bool mouseDown;
 		public static Vector3 mousePosition;
 		public static bool multiTouchEnabled = true;
-		public static int touchCount { get { return mouseDown ? 1 : 0; } }
 
 		public static void PressKey(KeyCode key) { keys.Add(key); }
-		public static void Touch(Vector3 position) { mousePosition = position; mouseDown = true; mouseUp = true; }
-		internal static void Clear() { keys.Clear(); mouseDown = false; mouseUp = false; }
+		public static void Touch(Vector3 position) { mousePosition = position; mouseDown = true; }
+		internal static void Clear() { keys.Clear(); mouseDown = false; }
 
 		public static bool GetKeyDown(KeyCode key) { return keys.Contains(key); }
 		public static bool GetKeyDown(string name) {
@@ -78,7 +70,6 @@ namespace UnityEngine {
 			return Enum.TryParse(name, true, out k) && keys.Contains(k);
 		}
 		public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 		public static bool GetMouseButton(int button) { return button == 0 && mouseDown; }
 	}
 
@@ -104,9 +95,6 @@ namespace UnityEngine {
 		internal static void Reset() { values = null; }
 
 		public static void Save() { File.WriteAllLines(FilePath, Values.Select(kv => kv.Key + "\t" + kv.Value.Replace("\n", "\\n"))); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { int v; return Values.ContainsKey(key) && int.TryParse(Values[key], out v) ? v : defaultValue; }
@@ -115,8 +103,6 @@ namespace UnityEngine {
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.ContainsKey(key) ? Values[key] : defaultValue; }
 		public static void SetInt(string key, int value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static void SetFloat(string key, float value) { Values[key] = value.ToString(CultureInfo.InvariantCulture); }
-		public static void SetString(string key, string value) { Values[key] = value; }
 	}
 
 	public static class Resources {
@@ -140,7 +126,6 @@ namespace UnityEngine {
 
 	public static class Debug {
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine(message); }
 		public static void LogError(object message) { Console.WriteLine(message); }
 	}
 

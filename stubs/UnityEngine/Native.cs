@@ -46,25 +46,16 @@ namespace UnityEngine {
 }
 
 namespace UnityEngine.Analytics {
-	public enum AnalyticsResult { Ok }
 	public static class Analytics {
-		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData) {
+		public static void CustomEvent(string customEventName, IDictionary<string, object> eventData) {
 			Debug.Log("Analytics: " + customEventName + " {" + string.Join(", ", (eventData ?? new Dictionary<string, object>()).Select(kv => kv.Key + ": " + kv.Value)) + "}");
-			return AnalyticsResult.Ok;
 		}
 	}
 }
 
 namespace UnityEngine.SceneManagement {
-	public struct Scene {
-		public string name { get { return Player.sceneName; } }
-		public int buildIndex { get { return Player.sceneIndex; } }
-	}
-	public static class SceneManager {
-		public static Scene GetActiveScene() { return new Scene(); }
-		public static void LoadScene(int index) { Application.LoadLevel(index); }
-		public static void LoadScene(string name) { Application.LoadLevel(name); }
-	}
+	// the scripts only name the namespace
+	public static class SceneManager { }
 }
 
 namespace UnityEngine.SocialPlatforms {

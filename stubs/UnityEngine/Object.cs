@@ -28,11 +28,6 @@ namespace UnityEngine {
 		internal Object CloneShallow() { Object o = (Object)MemberwiseClone(); return o; }
 
 		public static Object Instantiate(Object original) { return Player.Copy(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-			Object copy = Player.Copy(original);
-			Player.TransformOf(copy).position = position;
-			return copy;
-		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Player.Copy(original); }
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
@@ -58,7 +53,6 @@ namespace UnityEngine {
 		internal bool template;
 		internal Func<GameObject> builder;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -167,9 +161,6 @@ namespace UnityEngine {
 			return Player.StartCoroutine(this, (IEnumerator)routine, methodName);
 		}
 		public void StopCoroutine(string methodName) { Player.StopCoroutines(this, c => c.methodName == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Player.StopCoroutines(this, c => c.Holds(routine)); }
-		public void StopCoroutine(Coroutine routine) { Player.StopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { Player.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) {
 			Player.Later(time, this, () => Player.Method(GetType(), methodName).Invoke(this, null), false);
@@ -185,8 +176,6 @@ namespace UnityEngine {
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value); } }
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
 		public Transform Find(string n) { return children.FirstOrDefault(c => c.name == n); }
 
@@ -196,7 +185,6 @@ namespace UnityEngine {
 		}
 		public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 		public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return eulerAngles; } set { eulerAngles = value; } }
 		public void Rotate(Vector3 eulers) { eulerAngles = eulerAngles + eulers; }
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
@@ -210,16 +198,11 @@ namespace UnityEngine {
 			if (worldPositionStays) position = world;
 			Player.ActiveChanged(go, was);
 		}
-		public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Add(this); } }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetSiblingIndex(int index) { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Insert(Math.Min(index, parentTransform.children.Count), this); } }
-		public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
 	}
 
 	// Every object's transform is a RectTransform here, so both lookups find it; the layout sets the size.
 	public class RectTransform : Transform {
 		public Vector2 sizeDelta = new Vector2(100, 100);
-		public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Rect rect { get { return new Rect(-sizeDelta.x * pivot.x, -sizeDelta.y * pivot.y, sizeDelta.x, sizeDelta.y); } }
 	}
@@ -232,28 +215,15 @@ namespace UnityEngine {
 		internal float wakeAt = -1f;
 		internal int lastFrame;
 		internal Coroutine waitingFor;
-		internal bool Holds(IEnumerator e) { return stack.Contains(e); }
 	}
 
-	public class YieldInstruction { }
-	public class WaitForSeconds : YieldInstruction {
+	public class WaitForSeconds {
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
-	public class WaitForEndOfFrame : YieldInstruction { }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute {
 		public RequireComponent(Type type) { }
 	}
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class TooltipAttribute : Attribute { public TooltipAttribute(string tip) { } }
 }

@@ -151,7 +151,6 @@ namespace UnityEngine {
 		static GameObject CloneTree(GameObject source, Dictionary<object, object> map) {
 			GameObject g = new GameObject(source.name);
 			g.tag = source.tag;
-			g.layer = source.layer;
 			g.active = source.active;
 			RectTransform from = (RectTransform)source.transform, to = (RectTransform)g.transform;
 			to.localPosition = from.localPosition; to.localScale = from.localScale; to.localRotation = from.localRotation;

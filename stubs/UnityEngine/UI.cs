@@ -22,8 +22,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent : UnityEventBase {
 		readonly List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke() { foreach (UnityAction a in listeners.ToList()) a(); }
 		internal override UnityEventBase CloneFor(Dictionary<object, object> map) {
 			UnityEvent e = (UnityEvent)Activator.CreateInstance(GetType());
@@ -35,8 +33,6 @@ namespace UnityEngine.Events {
 	public class UnityEvent<T0> : UnityEventBase {
 		readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
 		public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { listeners.Remove(call); }
-		public void RemoveAllListeners() { listeners.Clear(); }
 		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in listeners.ToList()) a(arg0); }
 		internal override UnityEventBase CloneFor(Dictionary<object, object> map) {
 			UnityEvent<T0> e = (UnityEvent<T0>)Activator.CreateInstance(GetType());
@@ -50,19 +46,9 @@ namespace UnityEngine.EventSystems {
 
 	public interface IEventSystemHandler { }
 	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 
-	public class BaseEventData { }
-	public class PointerEventData : BaseEventData {
+	public class PointerEventData {
 		public Vector2 position;
-		public GameObject pointerPress;
-	}
-
-	public class EventSystem : Behaviour {
-		public static EventSystem current;
-		public GameObject currentSelectedGameObject { get; private set; }
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 	}
 }
 
@@ -71,33 +57,20 @@ namespace UnityEngine.UI {
 	public class Graphic : Behaviour {
 		public Color color = Color.white;
 		public Material material;
-		public bool raycastTarget = true;
 		public RectTransform rectTransform { get { return (RectTransform)transform; } }
 	}
 	public class MaskableGraphic : Graphic { }
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
 	public class Text : MaskableGraphic {
 		public string text = "";
-		public Font font;
 		public int fontSize = 14;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public bool resizeTextForBestFit;
 	}
 
 	public class Image : MaskableGraphic {
 		public enum Type { Simple, Sliced, Tiled, Filled }
 		public Sprite sprite;
-		public Sprite overrideSprite;
 		public Type type;
 		public float fillAmount = 1f;
-		public bool preserveAspect;
-	}
-
-	public class RawImage : MaskableGraphic {
-		public Texture2D texture;
 	}
 
 	public struct ColorBlock {
@@ -121,16 +94,8 @@ namespace UnityEngine.UI {
 		public ButtonClickedEvent onClick = new ButtonClickedEvent();
 	}
 
-	public class Toggle : Selectable {
-		public class ToggleEvent : UnityEvent<bool> { }
-		public bool isOn;
-		public ToggleEvent onValueChanged = new ToggleEvent();
-	}
-
 	public class InputField : Selectable {
-		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
 		public enum InputType { Standard, AutoCorrect, Password }
-		public enum LineType { SingleLine, MultiLineSubmit, MultiLineNewline }
 		public class SubmitEvent : UnityEvent<string> { }
 		public class OnChangeEvent : UnityEvent<string> { }
 
@@ -138,13 +103,9 @@ namespace UnityEngine.UI {
 		public SubmitEvent onEndEdit = new SubmitEvent();
 		public OnChangeEvent onValueChanged = new OnChangeEvent();
 		public OnChangeEvent onValueChange { get { return onValueChanged; } set { onValueChanged = value; } }
-		public int characterLimit;
-		public ContentType contentType;
 		public InputType inputType;
-		public LineType lineType;
 		public Text textComponent;
 		public Graphic placeholder;
-		public bool readOnly;
 		public bool isFocused { get; private set; }
 
 		public string text {
@@ -156,27 +117,18 @@ namespace UnityEngine.UI {
 				if (old != this.value) onValueChanged.Invoke(this.value);
 			}
 		}
-		public void ActivateInputField() { isFocused = true; }
-		public void DeactivateInputField() { isFocused = false; }
 	}
 
 	public class ScrollRect : Behaviour {
 		public class ScrollRectEvent : UnityEvent<Vector2> { }
 		public RectTransform content;
-		public bool vertical = true, horizontal;
-		public Vector2 velocity;
 		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
 		Vector2 normalized = new Vector2(0, 1);
 		public Vector2 normalizedPosition { get { return normalized; } set { normalized = value; onValueChanged.Invoke(value); } }
 		public float verticalNormalizedPosition { get { return normalized.y; } set { normalizedPosition = new Vector2(normalized.x, value); } }
-		public float horizontalNormalizedPosition { get { return normalized.x; } set { normalizedPosition = new Vector2(value, normalized.y); } }
 	}
 
 	public class LayoutElement : Behaviour {
 		public float preferredHeight = -1, preferredWidth = -1, minHeight = -1, minWidth = -1;
 	}
-}
-
-namespace UnityEngine {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 }
