@@ -673,6 +673,7 @@ public class StageInfo : MonoBehaviour {
 		groupInfo = AddNewGroup (groupID);		
 		groupInfo.isBeat = false;
 		gameData.groupData.Add (groupInfo);
+		if (stageSelect_yPositions != null) stageSelect_yPositions.Add ((float)1);
 		Save ();
 	}
 

@@ -124,6 +124,12 @@ public class StoreTests : GameTest
 		Assert.Contains("Content/Group II/Text: Group II", Run("screen"));
 		Run("tap Group I", "wait 1");
 		Assert.Null(GameObject.Find("b_store"));
+
+		// two groups restored and the store left by back: the newer group's stages open and play
+		GoogleIAB.ownedSkus.AddRange(new[] { InAppProducts.productID[9], InAppProducts.productID[10] });
+		Run("key escape", "wait 1", "tap b_addMore", "wait 1", "tap b_restore", "wait 1", "key escape", "wait 1");
+		Run("tap Group IV", "wait 1", "tap Stage 1", "wait 1");
+		Assert.Equal("_game", Player.sceneName);
 		Assert.Empty(Player.errors);
 	}
 
