@@ -262,6 +262,8 @@ public class GameStrings : MonoBehaviour
 			return "-err-";
 		}
 		
+		// a table without this string falls back to English
+		if(stringID >= currentList.Length) return strings_ENG[stringID];
 		return currentList[stringID];
 	}
 	

@@ -62,6 +62,16 @@ public class OptionsTests : GameTest
 		Assert.Equal(ColorTheme.GetGradientColor_top(3), Find<BackgroundGradient>("Canvas - background").gradientMaterial.GetColor("_Color"));
 		Assert.Equal(green, Find<Image>("b_edit").color);
 		Assert.Empty(Player.errors);
+
+		// in Spanish the colour names, which its table lacks, are shown in English
+		Player.Reset();
+		Host.Start();
+		GameStrings.SetLanguage((int)GameStrings.GAME_IDIOM.GAME_IDIOM_SPANISH);
+		Run("wait 5");
+		OpenOptions();
+		Run("tap b_colors", "wait 0.5");
+		Assert.Contains("Panel_Colors/b_color_3/Text: Green", Run("screen"));
+		Assert.Empty(Player.errors);
 	}
 
 	[Fact]
