@@ -36,9 +36,7 @@ public class BackgroundGradient : MonoBehaviour
     // QUERIES color data - helper method
     public void SetBackgroundGradient(int colorIndex)
     {
-        ColorTheme.GradientColor gc = ColorTheme.GetCurrentGradientColor();
-
-        gradientMaterial.SetColor("_Color", gc.top);
-        gradientMaterial.SetColor("_Color2", gc.bottom);
+        gradientMaterial.SetColor("_Color", ColorTheme.GetGradientColor_top(colorIndex));
+        gradientMaterial.SetColor("_Color2", ColorTheme.GetGradientColor_bottom(colorIndex));
     }
 }

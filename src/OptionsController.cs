@@ -71,6 +71,7 @@ public class OptionsController: MonoBehaviour {
 
 	public void ExitOptionsScreen ()
 	{
+		isOptionsScreenActive = false;
 		InitFade (true);
 		StartCoroutine(LoadMainMenu());
 		au_backButton.Play ();

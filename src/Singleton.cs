@@ -27,6 +27,7 @@ public class Singleton : MonoBehaviour
 	// Use this for initialization
 	void Awake()
 	{
+		instance = this;
 		DontDestroyOnLoad(gameObject);
 
 		VERSION_ID = "Version " + VERSION_NUM + "." + VERSION_DECIMAL + "." + VERSION_SUB_DECIMAL;

@@ -205,7 +205,7 @@ public class StageButtonBehavior : MonoBehaviour {
     
 		
 		// remove "txt"
-		t_stageName.text = Regex.Replace(stageName, ".txt", string.Empty);
+		t_stageName.text = Regex.Replace(stageName, @"\.txt$", string.Empty);
 
 		SetStageButtonStatus();
 		
