@@ -70,6 +70,7 @@ public class RateMe : MonoBehaviour {
 
 		gameObject_DialogBox.GetComponent<DialogBoxThreeScript>().button_t.onClick.AddListener (() => { 
 			EtceteraAndroid.openReviewPageInPlayStore(false);
+			stageInfoScript.setLastAskedForRateGame( lastTimeAskedAt, true);
 		});
 
 		gameObject_DialogBox.GetComponent<DialogBoxThreeScript>().button_m.onClick.AddListener (() => { 

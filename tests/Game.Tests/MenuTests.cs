@@ -119,6 +119,22 @@ public class MenuTests : GameTest
 		Info.switchScene(1, 2);
 		Run("wait 2");
 		Assert.Null(GameObject.Find("Dialog Box - Rate Game"));
+
+		// "Rate Game" opens the review page and is kept: no asking in later sessions
+		Player.Reset();
+		File.Delete(Path.Combine(dataPath, "playerData.dat"));
+		SaveWithWins(6);
+		StartGame();
+		Info.switchScene(1, 2);
+		Run("wait 2", "tap b_top", "wait 1");
+		Assert.Contains("EtceteraAndroid.openReviewPageInPlayStore", log.ToString());
+		Info.setCurrentGroup(0);
+		for (int i = 6; i < 21; i++) { Info.setCurrentStage(i); Info.SaveCurrentPuzzleData(0, 255, 30f); }
+		Player.Reset();
+		StartGame();
+		Info.switchScene(1, 2);
+		Run("wait 2");
+		Assert.Null(GameObject.Find("Dialog Box - Rate Game"));
 	}
 
 	[Fact]
