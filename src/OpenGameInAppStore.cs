@@ -50,7 +50,7 @@ public class OpenGameInAppStore : MonoBehaviour
 
 		if(!Application.isEditor)
 		{
-			Application.OpenURL("market://details?q=pname:" + m_appID_Android);
+			Application.OpenURL("market://details?id=" + m_appID_Android);
 		}
 		else
 			Debug.Log("AppstoreTestScene:: Cannot view app in Editor.");

@@ -159,7 +159,7 @@ public class StoreTests : GameTest
 		Run("tap b_start", "wait 1", "tap b_otherGame", "wait 0.5");
 		string printed = log.ToString();
 		Assert.Contains("{Game Ad: b_otherGame}", printed);
-		Assert.Contains("OpenURL: market://details?q=pname:" + Find<OpenGameInAppStore>("b_otherGame").m_appID_Android, printed);
+		Assert.Contains("OpenURL: market://details?id=" + Find<OpenGameInAppStore>("b_otherGame").m_appID_Android, printed);
 		Assert.Empty(Player.errors);
 	}
 }
