@@ -49,7 +49,7 @@ public class ShareApp : MonoBehaviour
 	
 	public void ShareWithOthers()
 	{
-		EtceteraAndroid.showSMSComposer(body);
+		EtceteraAndroid.showSMSComposer(body + bitLink_Obverio_CW);
 	}
 	
 	void ShareApp_Android()
@@ -61,7 +61,7 @@ public class ShareApp : MonoBehaviour
 		
 		intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), subject);
-		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body);
+		intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), body + bitLink_Obverio_CW);
 		
 		AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

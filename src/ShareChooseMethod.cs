@@ -136,6 +136,7 @@ public class ShareChooseMethod : MonoBehaviour
 		if(twitterHandler == null)
 		{
 			print("***** COULD NOT FIND twitterHandler");
+			return;
 		}
 		
 		shareTwitter  = twitterHandler.GetComponent<ShareTwitter>();
@@ -179,9 +180,6 @@ public class ShareChooseMethod : MonoBehaviour
 
 	void HandleShare_twitter()
 	{
-		// close the this screen
-		StartCoroutine(this.gameObject.GetComponent<DialogBoxScriptShare>().AnimateExit(true));
-
 		// share the clue word bitly
 		this.fb_message = body + "  " + bitLink_Obverio_CW + body_end;
 
@@ -216,6 +214,7 @@ public class ShareChooseMethod : MonoBehaviour
 		// 1. create blank texture
 		Texture2D newTexture = new Texture2D(1080, 1080, TextureFormat.RGB24, true);
 		newTexture.Apply();
+		Destroy(newTexture);
 
 		// 2. retrieve promo image bytes
 		string path = Application.persistentDataPath + "/" + "Promo Image" + "/" + "cw_promo.jpg";
@@ -223,7 +222,7 @@ public class ShareChooseMethod : MonoBehaviour
 
 		// 3. save under a timestamped name
 		string timestampName = System.IO.Path.Combine(Application.persistentDataPath, 
-		                                              System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+		                                              System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".jpg");
 		Debug.Log(timestampName);
 		File.WriteAllBytes(timestampName, bytes);
 
@@ -277,7 +276,6 @@ public class ShareChooseMethod : MonoBehaviour
 		if(currentScene_int == 2 || currentScene_int == 6)
 		{
 			GameObject gameObject_winScreen = GameObject.FindGameObjectWithTag("WinScreen");
-			GameObject db = (GameObject)Instantiate(Resources.Load("Dialog Box Share"));
 
 			if(gameObject_winScreen != null)
 			{

@@ -155,6 +155,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
         if (twitterObject == null)
         {
             print("***** COULD NOT FIND twitterHandler");
+            return;
         }
 
         shareTwitter = twitterObject.GetComponent<ShareTwitter>();
@@ -210,8 +211,6 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
     /// </summary>
     void HandleShare_twitter()
     {
-        ExitPreview();
-
         fb_message = GetShareMessage();
 
         fb_message = fb_message + " — " + bitLink_Obverio_CW;
@@ -280,6 +279,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
 
         Texture2D texture = new Texture2D(1080, 1080, TextureFormat.RGB24, true);
         texture.Apply();
+        Destroy(texture);
 
         string fullFilename = Application.persistentDataPath + "/Screen Grabs/puzzlePreview.jpg";
         // Reads the preview image saved earlier under the persistent data path; ReadAllBytes
@@ -288,7 +288,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
 
         // The copy is named from the local time down to the second, so two shares within the same
         // second overwrite one file.
-        string shareFilename = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
+        string shareFilename = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".jpg");
         Debug.Log(shareFilename);
         System.IO.File.WriteAllBytes(shareFilename, bytes);
 
@@ -324,7 +324,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
 
     /// <summary>
     /// Once this object is destroyed, looks up the current scene and, on the win scenes, gives
-    /// touch back to the win screen; it also spawns a fresh share dialog from Resources there.
+    /// touch back to the win screen.
     /// Returns silently when LoadStageInfo or its StageInfo is missing.
     /// </summary>
     void OnDestroy()
@@ -349,8 +349,6 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
                 if (currScene == 2 || currScene == 6) //*** this is for re-enabling the control of the 'win' scene
                 {
                     GameObject winScreen = GameObject.FindGameObjectWithTag("WinScreen");
-
-                    GameObject dialogBox_new = (GameObject)Instantiate(Resources.Load("Dialog Box Share"));
 
                     if (winScreen != null)
                     {

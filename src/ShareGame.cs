@@ -122,11 +122,12 @@ public class ShareGame : MonoBehaviour
     }
 
     /// <summary>
-    /// Tries the app URI first. If the app was paused within one second, the flag is cleared;
-    /// otherwise the browser page opens as a fallback.
+    /// Clears the flag and tries the app URI first. If the app was paused within one second, the
+    /// flag is cleared; otherwise the browser page opens as a fallback.
     /// </summary>
     IEnumerator OpenFacebookPage()
     {
+        leftApp = false;
         Application.OpenURL("fb://page/564930193542760");
 
         yield return new WaitForSeconds(1f);

@@ -39,6 +39,7 @@ public class ShareTests : GameTest
 		Assert.Contains(link, printed.Split('\n').Single(l => l.Contains("EXTRA_TEXT")));
 		Assert.Contains("currentActivity.startActivity(android.content.Intent)", printed);
 		Assert.Equal(File.ReadAllBytes(Path.Combine(dataPath, "Promo Image", "cw_promo.jpg")), File.ReadAllBytes(SharedFile()));
+		Assert.EndsWith(".jpg", SharedFile());
 
 		Run("tap b_share", "wait 0.5", "tap b_left", "wait 0.2", "tap b_sms", "wait 1");
 		Assert.Contains("showSMSComposer: ", log.ToString().Split('\n').Single(l => l.Contains(link) && !l.Contains("EXTRA_TEXT")));
@@ -72,6 +73,9 @@ public class ShareTests : GameTest
 		Assert.Null(GameObject.Find("Preview Generator"));
 		Assert.Contains("I just beat Group I, Stage 2 in ", log.ToString().Split('\n').Single(l => l.Contains("EXTRA_TEXT")));
 		Assert.Equal(File.ReadAllBytes(preview), File.ReadAllBytes(SharedFile()));
+		Assert.EndsWith(".jpg", SharedFile());
+		// closing the dialog and the preview gave touch back and opened no other dialog
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<ShareChooseMethod>());
 		Run("touch", "wait 1");
 		Assert.Equal("_menu", Player.sceneName);
 		Assert.Empty(Player.errors);
@@ -111,6 +115,26 @@ public class ShareTests : GameTest
 		Run("tap b_left", "wait 1");
 		Assert.Null(GameObject.Find("Dialog Box - Share Game"));
 		Assert.Contains("EtceteraAndroid.showSMSComposer: ", log.ToString());
+		Assert.Contains("Get it... " + link, log.ToString());
+		Assert.Empty(Player.errors);
+	}
+
+	// the social page: the app's page, and the browser's when the app did not take over within a second
+	[Fact]
+	public void TheSocialPageButtonFallsBackToTheBrowser()
+	{
+		StartGame();
+		const string browser = "OpenURL: https://www.facebook.com/pages/";
+		Run("tap b_facebook", "wait 0.1");
+		GameObject.Find("b_facebook").SendMessage("OnApplicationPause");
+		Run("wait 2");
+		Assert.Contains("OpenURL: fb://page/", log.ToString());
+		Assert.DoesNotContain(browser, log.ToString());
+
+		// the game was in the background before the tap
+		GameObject.Find("b_facebook").SendMessage("OnApplicationPause");
+		Run("tap b_facebook", "wait 2");
+		Assert.Contains(browser, log.ToString());
 		Assert.Empty(Player.errors);
 	}
 
@@ -125,7 +149,9 @@ public class ShareTests : GameTest
 		Assert.Equal("Canvas - background", GameObject.Find("Dialog Box - Share").transform.parent.name);
 		Run("touch", "wait 1");
 		Assert.Equal("_groupWin", Player.sceneName);
-		Run("tap b_right", "wait 2", "touch", "wait 1");
+		Run("tap b_right", "wait 2");
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<ShareChooseMethod>());
+		Run("touch", "wait 1");
 		Assert.Equal("_menu", Player.sceneName);
 		Assert.Empty(Player.errors);
 	}
