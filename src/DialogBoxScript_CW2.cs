@@ -82,7 +82,11 @@ public class DialogBoxScript_CW2 : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0.125f);	
 
-		if (!Application.isEditor) 	{ Application.OpenURL ("market://details?id="+m_appID_Android); } 
+		string storeLink = "market://details?id="+m_appID_Android;
+#if UNITY_IOS
+		storeLink = "itms-apps://itunes.apple.com/app/id"+m_appID_IOS;
+#endif
+		if (!Application.isEditor) 	{ Application.OpenURL (storeLink); } 
 		else						{ Debug.Log ("AppstoreTestScene:: Cannot view app in Editor."); }
 	}
 }

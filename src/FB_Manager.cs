@@ -170,8 +170,8 @@ public class FB_Manager : MonoBehaviour
 
     public bool isSessionValid()
     {
-        // Starts false and is set only inside the validity callback.
-        bool isLoggedIn = false;
+        // Starts from the plugin's session check, as LogIn does; the server check answers later.
+        bool isLoggedIn = FacebookCombo.isSessionValid();
         Facebook.instance.checkSessionValidityOnServer((isValid) => {
             isLoggedIn = isValid;
         });

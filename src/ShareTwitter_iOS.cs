@@ -27,7 +27,7 @@ public class ShareTwitter_iOS : MonoBehaviour
 
     public static void ShareTwitter(string text, string url)
     {
-        string str = "https://twitter.com/intent/tweet?text=" + text + "&url=" + url + "\n\n&hashtags=obverio,clueword";
+        string str = "https://twitter.com/intent/tweet?text=" + System.Uri.EscapeDataString(text) + "&url=" + System.Uri.EscapeDataString(url) + "&hashtags=obverio,clueword";
 
         Application.OpenURL(str);
     }
