@@ -37,6 +37,7 @@ namespace UnityEngine {
 				}
 				HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, Redirect(url));
 				if (form != null) request.Content = Content(form);
+				request.Headers.ConnectionClose = true;	// a connection of its own: none is reused after the server stand-in has closed it
 				using (HttpResponseMessage response = client.Send(request)) {
 					bytes = response.Content.ReadAsByteArrayAsync().Result;
 					if ((int)response.StatusCode >= 400) error = (int)response.StatusCode + " " + response.ReasonPhrase;
