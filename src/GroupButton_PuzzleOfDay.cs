@@ -107,7 +107,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		{
 			StartCoroutine(PlayVictoryAnim());
 		}
-		else if (gameObject.activeSelf)
+		if (gameObject.activeSelf)
 		{
 			// save state of buttons (new, in progress, complete)
 			StartCoroutine(GetPuzzleOfTheDayFilename());
@@ -190,13 +190,17 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 	private void DownloadGame()
 	{
 		img_spinner.gameObject.SetActive(true);
+		groupButton.interactable = false;
 		
 		if (gamObj_New != null)
 		{
 			gamObj_New.SetActive(false);
 		}
 		
-		img_spinner.gameObject.AddComponent<ParticleRotate>();
+		if (img_spinner.gameObject.GetComponent<ParticleRotate>() == null)
+		{
+			img_spinner.gameObject.AddComponent<ParticleRotate>();
+		}
 		img_spinner.gameObject.GetComponent<ParticleRotate>().speed = 10;
 		
 		t_groupButton_Label.text = "loading...";
@@ -282,7 +286,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		
 		yield return downloadFile;
 		
-		if ((downloadFile.error != null) && (downloadFile.error.Contains("404")))
+		if (downloadFile.error != null)
 		{
 			print (downloadFile.error);
 			error = true;

@@ -15,6 +15,7 @@ public class ServerTests : GameTest
 {
 	readonly string serverFolder = Path.Combine(Path.GetTempPath(), "puzzle-server-" + Guid.NewGuid().ToString("N"));
 	readonly PuzzleServer server;
+	readonly string url;
 
 	public ServerTests()
 	{
@@ -24,7 +25,8 @@ public class ServerTests : GameTest
 		probe.Stop();
 		server = new PuzzleServer(port, serverFolder);
 		new Thread(server.Serve) { IsBackground = true }.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+		url = "http://127.0.0.1:" + port;
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
 	}
 
 	public override void Dispose()
@@ -70,6 +72,10 @@ public class ServerTests : GameTest
 		return year.monthData[DateTime.Now.Month - 1].dayData[DateTime.Now.Day - 1];
 	}
 
+	// the server is lost: the game's next web calls fail, until Reconnect
+	static void Disconnect() { Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9"); }
+	void Reconnect() { Environment.SetEnvironmentVariable("GAME_SERVER_URL", url); }
+
 	void StartVisited()
 	{
 		StartGame();
@@ -88,6 +94,16 @@ public class ServerTests : GameTest
 		string screen = Run("tap b_start", "wait 1", "screen");
 		Assert.Contains("b_puzzleOfDay/Text: Daily Puzzle", screen);
 		Assert.Contains("b_puzzleOfDay/t_date: " + date, screen);
+
+		// the server lost between its check and the download: an error, and nothing is saved
+		Run("tap b_puzzleOfDay");
+		Disconnect();
+		screen = Run("wait 0.5", "screen");
+		Reconnect();
+		Assert.Contains("b_puzzleOfDay/t_progress: ERROR", screen);
+		Assert.Contains("Dialog Box - Network Error/t_title: Network Error", screen);
+		Assert.False(File.Exists(Path.Combine(dataPath, "Daily Puzzles", Today)));
+		Run("tap b_left", "wait 1");
 
 		screen = Run("tap b_puzzleOfDay", "wait 0.5", "screen");
 		Assert.Equal(File.ReadAllText(served), File.ReadAllText(Path.Combine(dataPath, "Daily Puzzles", Today)));
