@@ -159,7 +159,10 @@ public class SearchPuzzle : MonoBehaviour
 	{
 		// call up the spinner animation
 		img_spinner.gameObject.SetActive(true);
-		img_spinner.gameObject.AddComponent<ParticleRotate>();
+		if(img_spinner.gameObject.GetComponent<ParticleRotate>() == null)
+		{
+			img_spinner.gameObject.AddComponent<ParticleRotate>();
+		}
 		img_spinner.gameObject.GetComponent<ParticleRotate>().speed = 10.0f;
 
 		// change searching text
@@ -246,6 +249,16 @@ public class SearchPuzzle : MonoBehaviour
 		WWW downloadFile = new WWW(filename_url);
 		yield return downloadFile;
 		
+		if(downloadFile.error != null)
+		{
+			print(downloadFile.error);
+			EnableInteractions(true);
+			isDownloading = false;
+			EnableButton_Del(true);
+			StartCoroutine(Handle_NetworkError());
+			yield break;
+		}
+
 		// save the file
 		string savePath = Application.persistentDataPath + "/" + filename;									
 		File.WriteAllBytes (savePath, downloadFile.bytes);

@@ -133,7 +133,18 @@ public class ServerTests : GameTest
 	{
 		string shared = Share("ABC123", "My Puzzle", "Friend");
 		StartVisited();
-		Run("tap b_downloads", "wait 1", "type if_searchCode abc123", "wait 0.1", "tap b_add", "wait 1");
+		// the server lost between the file's name and the file: an error, and nothing is added
+		Run("tap b_downloads", "wait 1", "type if_searchCode abc123", "wait 0.1", "tap b_add");
+		for (int frame = 0; frame < 60 && !log.ToString().Contains("getPuzzleName.php"); frame++) Run("wait 0.02");
+		Disconnect();
+		Run("wait 1");
+		Reconnect();
+		Assert.NotNull(GameObject.Find("Dialog Box - Network Error"));
+		Assert.Null(GameObject.Find("Stage 1"));
+		Assert.Empty(Saved<DownloadPuzzleData>("downloadPuzzleData.dat").puzzleInfoList);
+		Run("tap b_left", "wait 1");
+
+		Run("type if_searchCode abc123", "wait 0.1", "tap b_add", "wait 1");
 		string screen = Run("screen");
 		Assert.Contains("Stage 1/StageName/t_stageName: My Puzzle", screen);
 		Assert.Contains("Stage 1/t_author: Friend", screen);
