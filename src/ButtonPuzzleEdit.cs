@@ -61,6 +61,7 @@ public class ButtonPuzzleEdit : MonoBehaviour
     string shareFolderURL = "http://www.puzzlehost.example/clueWord/shareFile.php";
     string shareFolderName = string.Empty;
     string result_folderCreate = "failed";
+    static System.Random random = new System.Random();
 
     // ------- Monobehavior Methods
     void Awake () 
@@ -290,14 +291,14 @@ public class ButtonPuzzleEdit : MonoBehaviour
         // generate a new number and try again inside the 'CreateUniqueFolderID' method
         int attemptCount = 0;
         
-        while(result_folderCreate == "failed")
+        while(result_folderCreate != "success")
         {
             attemptCount++;
 
             yield return StartCoroutine(CreateUniqueFolderID());
 
-            // no joy uploading to the server...
-            if(attemptCount >= 100)
+            // no joy uploading to the server, or an answer other than 'failed' (the code is taken)...
+            if(attemptCount >= 100 || (result_folderCreate != "success" && result_folderCreate != "failed"))
             {
                 StartCoroutine(Handle_NetworkError());
                 print("ERROR!");
@@ -467,6 +468,7 @@ public class ButtonPuzzleEdit : MonoBehaviour
         else
         {
             b_submit.interactable = true;
+            t_submit.text = "Submit";
             Debug.Log(upload.error);
         }
     }
@@ -475,7 +477,6 @@ public class ButtonPuzzleEdit : MonoBehaviour
     {
         string chars = "ABCDEFGHIJKLMNOPQRSTUVWXYZ0123456789";
         char[] stringChars = new char[length];
-        System.Random random = new System.Random();
 
         for (int i = 0; i < stringChars.Length; i++) 
         {
@@ -581,7 +582,11 @@ public class ButtonPuzzleEdit : MonoBehaviour
         
         if(index > 0)
         {        
-            sb.Insert(index + stringToLookFor.Length, shareFolderName);
+            // the code replaces the line's old one (left by a submit that failed)
+            int start = index + stringToLookFor.Length;
+            int end = data.IndexOf("\n", start);
+            sb.Remove(start, (end < 0 ? data.Length : end) - start);
+            sb.Insert(start, shareFolderName);
 
             // convert string builder data to string
             // and write it to our file...

@@ -219,20 +219,37 @@ public class ServerTests : GameTest
 		File.WriteAllText(file, text.Replace("#id#\npuzzle-1", "#id#\nRiddles").Replace("Puzzle Team", "Ann"));
 		SaveWithWins(3);
 		StartGame();
+		Func<string> code = () => File.ReadAllLines(file).SkipWhile(l => l != "#folderID#").Skip(1).First();
 		Run("tap b_edit", "wait 1", "tap b_submit", "wait 0.5");
 		Assert.Contains("Dialog Box - Submit Stage/t_title: Submit Masterpiece", Run("screen"));
-		Run("tap b_left", "wait 0.5");
 
-		string code = File.ReadAllLines(file).SkipWhile(l => l != "#folderID#").Skip(1).First();
-		Assert.Matches("^[A-Z0-9]{6}$", code);
+		// no server: no share code is made, and the error shows
+		Disconnect();
+		Run("tap b_left", "wait 0.5");
+		Reconnect();
+		Assert.Equal("", code());
+		Assert.NotNull(GameObject.Find("Dialog Box - Network Error"));
+		Run("tap b_left", "wait 1");
+
+		// the server lost after the code is made: a submit again keeps that one code
+		Run("tap b_submit", "wait 0.5", "tap b_left");
+		Disconnect();
+		Run("wait 0.5");
+		Reconnect();
+		string made = code();
+		Assert.Matches("^[A-Z0-9]{6}$", made);
+		Run("tap b_left", "wait 1");
+		Run("tap b_submit", "wait 0.5", "tap b_left", "wait 0.5");
+
+		Assert.Equal(made, code());
 		Assert.Contains("#submitted#\n1\n", File.ReadAllText(file));
-		Assert.Contains("b_submit/Text: " + code, Run("screen"));
-		Assert.True(File.Exists(Path.Combine(serverFolder, "User Submit", "download", code, "Riddles.txt")));
+		Assert.Contains("b_submit/Text: " + code(), Run("screen"));
+		Assert.True(File.Exists(Path.Combine(serverFolder, "User Submit", "download", code(), "Riddles.txt")));
 		Run("wait 1.5");
-		Assert.Contains("Dialog Box - Share/t_message: Puzzle submitted with share code: " + code + ".", Run("screen"));
+		Assert.Contains("Dialog Box - Share/t_message: Puzzle submitted with share code: " + code() + ".", Run("screen"));
 
 		Run("tap b_right", "wait 1", "tap b_back - Edit", "wait 1", "tap b_downloads", "wait 1");
-		Run("type if_searchCode " + code, "wait 0.1", "tap b_add", "wait 1");
+		Run("type if_searchCode " + code(), "wait 0.1", "tap b_add", "wait 1");
 		Assert.Contains("Stage 1/t_author: Ann", Run("screen"));
 		Assert.Empty(Player.errors);
 	}
