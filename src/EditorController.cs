@@ -222,7 +222,7 @@ public class EditorController : MonoBehaviour
         {
             tmpFileName = EditorVariables.GetPuzzleFilename();
         }
-        tmpFileName = Regex.Replace(tmpFileName, ".txt", string.Empty);
+        tmpFileName = Regex.Replace(tmpFileName, "\\.txt$", string.Empty);
         t = tmpFileName + "\n\n";
         File.AppendAllText(savePath, t);
 

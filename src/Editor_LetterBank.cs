@@ -77,7 +77,7 @@ public class Editor_LetterBank : MonoBehaviour {
         this.isSubmitted     = theIsSubmitted;
         t_percentage.text    = percentageComplete + "%";
         if_author.text       = theAuthor;
-        if_filename.text     = Regex.Replace(theFilename,".txt", string.Empty);
+        if_filename.text     = Regex.Replace(theFilename,"\\.txt$", string.Empty);
         
         InitCapsules();
         UpdatePercentageCount();

@@ -136,6 +136,10 @@ public class Editor_QuestionView : MonoBehaviour {
     }
 
     private IEnumerator DisplayMissingItem(float delay, InputField inputField) {
+        // already showing the warning: its reset restores the originals
+        if(inputField.placeholder.GetComponent<Text>().text == "MISSING!") {
+            yield break;
+        }
         string origTxt = inputField.placeholder.GetComponent<Text>().text;
         Color origColor = inputField.placeholder.GetComponent<Text>().color;
 

@@ -41,7 +41,7 @@ public class Editor_ToolbarController : MonoBehaviour {
     /// </summary>
     float delay = 0.15f;
     /// <summary>
-    /// Cleared when escape opens the Quit dialog and set again only by that dialog's Cancel button,
+    /// Cleared when escape or the Quit button opens the Quit dialog and set again only by that dialog's Cancel button,
     /// so escape is ignored while the dialog is open; after Save the scene changes and the flag
     /// stays cleared.
     /// </summary>
@@ -130,6 +130,7 @@ public class Editor_ToolbarController : MonoBehaviour {
 
     void DisplayDialogBox_Quit() 
 	{
+		allowBackButton = false;
 		// Each dialog is built from the "Dialog Box" resource and placed beside the toolbar under
 		// the same parent, keeping its local layout because worldPositionStays is false.
 		GameObject dialogBoxPrefab = (GameObject)Instantiate (Resources.Load ("Dialog Box"));

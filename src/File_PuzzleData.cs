@@ -80,6 +80,7 @@ public class File_PuzzleData : MonoBehaviour {
         if (stageInfo == null)
         {
             print("**** NO LoadStageInfo GAME OBJECT FOUND!");
+            return;
         }
         else
         {
@@ -87,6 +88,7 @@ public class File_PuzzleData : MonoBehaviour {
             if (stageInfoScript == null)
             {
                 print("**** stageInfoScript NOT FOUND!");
+                return;
             }
         }
 
