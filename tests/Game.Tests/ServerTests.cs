@@ -15,6 +15,7 @@ public class ServerTests : GameTest
 {
 	readonly string serverFolder = Path.Combine(Path.GetTempPath(), "puzzle-server-" + Guid.NewGuid().ToString("N"));
 	readonly PuzzleServer server;
+	readonly string url;
 
 	public ServerTests()
 	{
@@ -24,7 +25,8 @@ public class ServerTests : GameTest
 		probe.Stop();
 		server = new PuzzleServer(port, serverFolder);
 		new Thread(server.Serve) { IsBackground = true }.Start();
-		Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+		url = "http://127.0.0.1:" + port;
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
 	}
 
 	public override void Dispose()
@@ -70,6 +72,10 @@ public class ServerTests : GameTest
 		return year.monthData[DateTime.Now.Month - 1].dayData[DateTime.Now.Day - 1];
 	}
 
+	// the server is lost: the game's next web calls fail, until Reconnect
+	static void Disconnect() { Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9"); }
+	void Reconnect() { Environment.SetEnvironmentVariable("GAME_SERVER_URL", url); }
+
 	void StartVisited()
 	{
 		StartGame();
@@ -88,6 +94,16 @@ public class ServerTests : GameTest
 		string screen = Run("tap b_start", "wait 1", "screen");
 		Assert.Contains("b_puzzleOfDay/Text: Daily Puzzle", screen);
 		Assert.Contains("b_puzzleOfDay/t_date: " + date, screen);
+
+		// the server lost between its check and the download: an error, and nothing is saved
+		Run("tap b_puzzleOfDay");
+		Disconnect();
+		screen = Run("wait 0.5", "screen");
+		Reconnect();
+		Assert.Contains("b_puzzleOfDay/t_progress: ERROR", screen);
+		Assert.Contains("Dialog Box - Network Error/t_title: Network Error", screen);
+		Assert.False(File.Exists(Path.Combine(dataPath, "Daily Puzzles", Today)));
+		Run("tap b_left", "wait 1");
 
 		screen = Run("tap b_puzzleOfDay", "wait 0.5", "screen");
 		Assert.Equal(File.ReadAllText(served), File.ReadAllText(Path.Combine(dataPath, "Daily Puzzles", Today)));
@@ -117,7 +133,18 @@ public class ServerTests : GameTest
 	{
 		string shared = Share("ABC123", "My Puzzle", "Friend");
 		StartVisited();
-		Run("tap b_downloads", "wait 1", "type if_searchCode abc123", "wait 0.1", "tap b_add", "wait 1");
+		// the server lost between the file's name and the file: an error, and nothing is added
+		Run("tap b_downloads", "wait 1", "type if_searchCode abc123", "wait 0.1", "tap b_add");
+		for (int frame = 0; frame < 60 && !log.ToString().Contains("getPuzzleName.php"); frame++) Run("wait 0.02");
+		Disconnect();
+		Run("wait 1");
+		Reconnect();
+		Assert.NotNull(GameObject.Find("Dialog Box - Network Error"));
+		Assert.Null(GameObject.Find("Stage 1"));
+		Assert.Empty(Saved<DownloadPuzzleData>("downloadPuzzleData.dat").puzzleInfoList);
+		Run("tap b_left", "wait 1");
+
+		Run("type if_searchCode abc123", "wait 0.1", "tap b_add", "wait 1");
 		string screen = Run("screen");
 		Assert.Contains("Stage 1/StageName/t_stageName: My Puzzle", screen);
 		Assert.Contains("Stage 1/t_author: Friend", screen);
@@ -192,20 +219,37 @@ public class ServerTests : GameTest
 		File.WriteAllText(file, text.Replace("#id#\npuzzle-1", "#id#\nRiddles").Replace("Puzzle Team", "Ann"));
 		SaveWithWins(3);
 		StartGame();
+		Func<string> code = () => File.ReadAllLines(file).SkipWhile(l => l != "#folderID#").Skip(1).First();
 		Run("tap b_edit", "wait 1", "tap b_submit", "wait 0.5");
 		Assert.Contains("Dialog Box - Submit Stage/t_title: Submit Masterpiece", Run("screen"));
-		Run("tap b_left", "wait 0.5");
 
-		string code = File.ReadAllLines(file).SkipWhile(l => l != "#folderID#").Skip(1).First();
-		Assert.Matches("^[A-Z0-9]{6}$", code);
+		// no server: no share code is made, and the error shows
+		Disconnect();
+		Run("tap b_left", "wait 0.5");
+		Reconnect();
+		Assert.Equal("", code());
+		Assert.NotNull(GameObject.Find("Dialog Box - Network Error"));
+		Run("tap b_left", "wait 1");
+
+		// the server lost after the code is made: a submit again keeps that one code
+		Run("tap b_submit", "wait 0.5", "tap b_left");
+		Disconnect();
+		Run("wait 0.5");
+		Reconnect();
+		string made = code();
+		Assert.Matches("^[A-Z0-9]{6}$", made);
+		Run("tap b_left", "wait 1");
+		Run("tap b_submit", "wait 0.5", "tap b_left", "wait 0.5");
+
+		Assert.Equal(made, code());
 		Assert.Contains("#submitted#\n1\n", File.ReadAllText(file));
-		Assert.Contains("b_submit/Text: " + code, Run("screen"));
-		Assert.True(File.Exists(Path.Combine(serverFolder, "User Submit", "download", code, "Riddles.txt")));
+		Assert.Contains("b_submit/Text: " + code(), Run("screen"));
+		Assert.True(File.Exists(Path.Combine(serverFolder, "User Submit", "download", code(), "Riddles.txt")));
 		Run("wait 1.5");
-		Assert.Contains("Dialog Box - Share/t_message: Puzzle submitted with share code: " + code + ".", Run("screen"));
+		Assert.Contains("Dialog Box - Share/t_message: Puzzle submitted with share code: " + code() + ".", Run("screen"));
 
 		Run("tap b_right", "wait 1", "tap b_back - Edit", "wait 1", "tap b_downloads", "wait 1");
-		Run("type if_searchCode " + code, "wait 0.1", "tap b_add", "wait 1");
+		Run("type if_searchCode " + code(), "wait 0.1", "tap b_add", "wait 1");
 		Assert.Contains("Stage 1/t_author: Ann", Run("screen"));
 		Assert.Empty(Player.errors);
 	}
