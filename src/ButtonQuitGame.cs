@@ -57,7 +57,7 @@ public class ButtonQuitGame : MonoBehaviour {
 			print ("*** FORCING A STAGE INFO TO BE LOADED");
 			GameObject temp_obj = new GameObject();
 			temp_obj.name = "LoadStageInfo";
-			temp_stageInfoScript = temp_obj.AddComponent<StageInfo>();
+			stageInfoScript = temp_stageInfoScript = temp_obj.AddComponent<StageInfo>();
 
 		} else {
 			stageInfoScript = gameObject_StageInfo.GetComponent<StageInfo>();

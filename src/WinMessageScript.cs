@@ -126,9 +126,7 @@ public class WinMessageScript : MonoBehaviour {
 		if (g == null) {
 			print ("*** COULD NOT GET STAGE INFO SCRIPT!");
 			print ("*** FORCING A STAGE INFO TO BE LOADED");
-			// The fallback StageInfo is kept only in temp_stageInfoScript, which QuitGame uses and
-			// then destroys.
-			temp_stageInfoScript = gameObject.AddComponent<StageInfo> ();
+			stageInfoScript = temp_stageInfoScript = gameObject.AddComponent<StageInfo> ();
 		} else {
 			stageInfoScript = g.GetComponent<StageInfo> ();
 		}
@@ -266,8 +264,6 @@ public class WinMessageScript : MonoBehaviour {
             }
         }
         else {
-            // Without a shared StageInfo, the fallback component switches the scene and is then
-            // removed from this object.
             temp_stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_STAGES);
             Destroy(temp_stageInfoScript); // remove the temporary
         }
