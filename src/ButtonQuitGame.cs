@@ -276,6 +276,7 @@ public class ButtonQuitGame : MonoBehaviour {
 		//Swap
 		case 3: {
 				buttonSwap.interactable = false;
+				SetAllowEscapeKey(true);
 
 				StartCoroutine(DisableSwapButton(1.0f));
 

@@ -179,6 +179,10 @@ public class PlayTests : GameTest
 		Vector3[] after = UnityEngine.Object.FindObjectsOfType<CapsuleButtonBehavior>().Select(c => c.transform.localPosition).ToArray();
 		Assert.NotEqual(before, after);
 		Assert.Equal(before.OrderBy(p => p.x).ThenBy(p => p.y), after.OrderBy(p => p.x).ThenBy(p => p.y));
+
+		// Escape still opens the quit dialog after a swap
+		Run("wait 1", "key escape", "wait 0.5");
+		Assert.NotNull(GameObject.Find("Dialog Box - Quit"));
 	}
 
 	[Fact]
