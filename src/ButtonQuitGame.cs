@@ -763,9 +763,6 @@ public class ButtonQuitGame : MonoBehaviour {
 
 			float currentDelay = delayAmount * i;
 			StartCoroutine(ShootRing(currentDelay, playSound));
-			if(playSound) {
-				audio_RingEffect.PlayOneShot(audio_ring);
-			}
 		}
 		
 	}
@@ -779,6 +776,7 @@ public class ButtonQuitGame : MonoBehaviour {
 
 		if(animateIcon) {
 			buttonHint.GetComponent<Animator>().SetTrigger("pressed");	
+			audio_RingEffect.PlayOneShot(audio_ring);
 		}
 
 		
