@@ -73,19 +73,21 @@ public class SplashLetterEffect : MonoBehaviour
         float intervalTime = 1.0f;
         float intervalIncrement = 0.125f;
 
+        List<GameObject> letters = new List<GameObject>();
         for(int ctr=0; ctr < letterCount; ctr++)
         {
             GameObject go = Instantiate(splashLetter);
             go.transform.SetParent(gameObject.transform, false);
             go.GetComponent<SplashLetter>().InitSplashLetter(splashMode);
             go.SetActive(false);
+            letters.Add(go);
         }
         
         // Staggered start: the first letter appears after 1 second and each next one 0.125 seconds
         // later, so with 40 letters the last appears at 5.875 seconds.
-        foreach(Transform letter in transform)
+        foreach(GameObject letter in letters)
         {
-            StartCoroutine(ActivateLetter(letter.gameObject, intervalTime));
+            StartCoroutine(ActivateLetter(letter, intervalTime));
             intervalTime += intervalIncrement;
         }
 

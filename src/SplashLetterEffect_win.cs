@@ -59,7 +59,7 @@ ArrayList letterConffetti;
 
 	public void StopSplashLetterEffect()
 	{
-		Destroy(this);
+		Destroy(this.gameObject);
 	}
 	public void SetEnd()
 	{
