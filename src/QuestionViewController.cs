@@ -515,6 +515,7 @@ public class QuestionViewController : MonoBehaviour
 		if(fromReveal)
 		{
 			gameObject_Answers[answerIndex].GetComponent<Text>().color = color_answer_revealed;
+			solvedList[answerIndex] = true;
 		}else
 		{
 			DisableQuestion(answerIndex);
@@ -770,7 +771,7 @@ public class QuestionViewController : MonoBehaviour
 		
 		for(int i = 0; i < questionList.Length; i++)
 		{
-			gameObject_Questions[i].GetComponent<Text>().text = questionList[i];
+			gameObject_Questions[i].GetComponent<Text>().text = (isPuzzleFromEditor || isUserPuzzle) && questionList[i] == "blank" ? " - " : questionList[i];
 			gameObject_Questions[i].GetComponent<Text>().color = color_clue_idle;
 			gameObject_Numerics[i].GetComponent<Text>().color = color_clue_idle;
 			
