@@ -57,7 +57,7 @@ public class ButtonQuitGame : MonoBehaviour {
 			print ("*** FORCING A STAGE INFO TO BE LOADED");
 			GameObject temp_obj = new GameObject();
 			temp_obj.name = "LoadStageInfo";
-			temp_stageInfoScript = temp_obj.AddComponent<StageInfo>();
+			stageInfoScript = temp_stageInfoScript = temp_obj.AddComponent<StageInfo>();
 
 		} else {
 			stageInfoScript = gameObject_StageInfo.GetComponent<StageInfo>();
@@ -276,6 +276,7 @@ public class ButtonQuitGame : MonoBehaviour {
 		//Swap
 		case 3: {
 				buttonSwap.interactable = false;
+				SetAllowEscapeKey(true);
 
 				StartCoroutine(DisableSwapButton(1.0f));
 
@@ -762,9 +763,6 @@ public class ButtonQuitGame : MonoBehaviour {
 
 			float currentDelay = delayAmount * i;
 			StartCoroutine(ShootRing(currentDelay, playSound));
-			if(playSound) {
-				audio_RingEffect.PlayOneShot(audio_ring);
-			}
 		}
 		
 	}
@@ -778,6 +776,7 @@ public class ButtonQuitGame : MonoBehaviour {
 
 		if(animateIcon) {
 			buttonHint.GetComponent<Animator>().SetTrigger("pressed");	
+			audio_RingEffect.PlayOneShot(audio_ring);
 		}
 
 		
