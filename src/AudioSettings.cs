@@ -47,8 +47,7 @@ public class AudioSettings : MonoBehaviour
             stageInfoScript = loadStageObj.GetComponent<StageInfo>();
 
             // receive the PREVIOUS ANSWER
-            bool flag = stageInfoScript.isAudioOn();
-            isAudioOn = flag;
+            isAudioOn = stageInfoScript.isAudioOn();
 
             SetToggleImage();
         }

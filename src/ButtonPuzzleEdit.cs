@@ -195,7 +195,7 @@ public class ButtonPuzzleEdit : MonoBehaviour
         Color saveColor;
 
         int percent = int.Parse(s_percentage);
-        float perc = (float)percent / 100f;
+        float perc = percent / 100f;
 
         saveColor = Color.Lerp(color_program, color_end, perc);
         

@@ -56,7 +56,7 @@ public class HintAlert : MonoBehaviour
 		}
 		
 		timer_touch += Time.deltaTime;
-		timeElapsed_touch = TimeSpan.FromSeconds((double)timer_touch);
+		timeElapsed_touch = TimeSpan.FromSeconds(timer_touch);
 		
 		// check timer, display items
 		if ((timeElapsed_touch.Seconds > waitTimer_touch) && (screenTouched == false))
@@ -78,7 +78,7 @@ public class HintAlert : MonoBehaviour
 	private void CheckForNoAnswer()
 	{
 		timer_answer += Time.deltaTime;
-		timeElapsed_answer = TimeSpan.FromSeconds((double)timer_answer);
+		timeElapsed_answer = TimeSpan.FromSeconds(timer_answer);
 		
 		if (timeElapsed_answer.TotalSeconds > waitTimer_answer)
 		{

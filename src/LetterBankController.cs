@@ -87,7 +87,7 @@ public class LetterBankController : MonoBehaviour {
 		for(int i = 0; i < letterList.Length; i++)
 		{
 			GameObject capsule = (GameObject)Instantiate(gameObject_capsule);
-			CapsuleButtonBehavior capFunctions = (CapsuleButtonBehavior)capsule.GetComponent<CapsuleButtonBehavior>();
+			CapsuleButtonBehavior capFunctions = capsule.GetComponent<CapsuleButtonBehavior>();
 
 			int count;
 			int.TryParse(letterCountList[i], out count);
@@ -162,8 +162,8 @@ public class LetterBankController : MonoBehaviour {
 
 		for(int i = 0; i < size; i++)
 		{
-			float xpos = bl_PosX + (((int)(i % columns)) * rectWidth) + (width / 2);
-			float ypos = bl_PosY - (((int)(i / columns)) * rectHeight) - (height / 2);
+			float xpos = bl_PosX + ((i % columns) * rectWidth) + (width / 2);
+			float ypos = bl_PosY - ((i / columns) * rectHeight) - (height / 2);
 			
 			capsuleLocations[i] = new Vector3(xpos, ypos, 0);
 			locationTaken[i] = false;
@@ -175,8 +175,8 @@ public class LetterBankController : MonoBehaviour {
 		capsule_delete.transform.SetParent(gameObject_LetterBank.transform, false);
 		capsule_delete.name = "Delete Button";
 
-		float xpos2 = bl_PosX + (((int)(size % columns)) * rectWidth) + (width / 2);
-		float ypos2 = bl_PosY - (((int)(size / columns)) * rectHeight) - (height / 2);
+		float xpos2 = bl_PosX + ((size % columns) * rectWidth) + (width / 2);
+		float ypos2 = bl_PosY - ((size / columns) * rectHeight) - (height / 2);
 
 		capsule_delete.transform.localPosition = new Vector3(xpos2, ypos2, 0);
 

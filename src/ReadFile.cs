@@ -84,7 +84,7 @@ public class ReadFile : MonoBehaviour {
 		isDailyPuzzle = false;
 		isDownloadPuzzle = false;
 
-		GameObject gameObject_StageInfo = GameObject.Find( "LoadStageInfo") as GameObject;
+		GameObject gameObject_StageInfo = GameObject.Find( "LoadStageInfo");
 
 		if (gameObject_StageInfo == null) {
 			print( "**** NO LoadStageInfo GAME OBJECT FOUND!");

@@ -24,7 +24,7 @@ public class ReplayGame : MonoBehaviour {
 
 	void Start () {
 
-		gameObject_Toolbar = GameObject.Find( "Panel - toolbar") as GameObject;
+		gameObject_Toolbar = GameObject.Find( "Panel - toolbar");
 		if (gameObject_Toolbar == null) {
 			print ("***** COULD NOT FIND  Panel - toolbar GAMEOBJECT!");
 			return;

@@ -9,7 +9,7 @@ public class ScrollViewPosition : MonoBehaviour {
 
 	public void SetStartPosition(){
 
-		GameObject gameObject_StageInfo = GameObject.Find( "LoadStageInfo") as GameObject;
+		GameObject gameObject_StageInfo = GameObject.Find( "LoadStageInfo");
 		StageInfo stageInfoScript = gameObject_StageInfo.GetComponent<StageInfo>();
 		float scrollViewPos = stageInfoScript.getStageSelectScreenScrollYPosition ();
 

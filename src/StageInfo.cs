@@ -168,13 +168,13 @@ public class StageInfo : MonoBehaviour {
 
 
 		if (currentGroup < 0 || currentGroup > gameData.groupData.Count) {
-			stageSelect_yPositions[currentGroup] = (float) 1;
+			stageSelect_yPositions[currentGroup] = 1f;
 			return;
 		}
 
 
 		//prevent from getting 0-1 range, limit to two decimals
-		yPos = (float) System.Math.Round((double)yPos, 2);
+		yPos = (float) System.Math.Round(yPos, 2);
 		stageSelect_yPositions[currentGroup] = yPos;
 	}
 
@@ -194,7 +194,7 @@ public class StageInfo : MonoBehaviour {
 
 	public void setGroupSelectScreenScrollYPosition(float yPos) {
 		//prevent from getting 0-1 range, limit to two decimals
-		yPos = (float) System.Math.Round((double)yPos, 2);
+		yPos = (float) System.Math.Round(yPos, 2);
 		groupSelect_yPositions = yPos;
 
 	}
@@ -204,7 +204,7 @@ public class StageInfo : MonoBehaviour {
 
 	public void setEditorSelectScreenScrollYPosition(float yPos) {
 		//prevent from getting 0-1 range, limit to two decimals
-		yPos = (float) System.Math.Round((double)yPos, 2);
+		yPos = (float) System.Math.Round(yPos, 2);
 		editorSelect_yPositions = yPos;
 	}
 	public float getEditorSelectScreenScrollYPosition(){
@@ -497,7 +497,7 @@ public class StageInfo : MonoBehaviour {
 		if(gameObject_screenFade != null) {	
 			//black out current scene
 			GameObject copy 						= 	Instantiate (gameObject_screenFade) as GameObject;
-			FadeBehavior fadeBhvr 					= 	copy.GetComponent<FadeBehavior> () as FadeBehavior;
+			FadeBehavior fadeBhvr 					= 	copy.GetComponent<FadeBehavior> ();
 			fadeBhvr.Fade (true);
 
 			waitTime = 0.2F;
@@ -673,7 +673,7 @@ public class StageInfo : MonoBehaviour {
 		groupInfo = AddNewGroup (groupID);		
 		groupInfo.isBeat = false;
 		gameData.groupData.Add (groupInfo);
-		if (stageSelect_yPositions != null) stageSelect_yPositions.Add ((float)1);
+		if (stageSelect_yPositions != null) stageSelect_yPositions.Add (1f);
 		Save ();
 	}
 
@@ -795,7 +795,7 @@ public class StageInfo : MonoBehaviour {
 
 		stageSelect_yPositions 		= 	new ArrayList();
 		for (int i = 0; i <= gameData.groupData.Count; i++) {
-			stageSelect_yPositions.Add ((float)1);
+			stageSelect_yPositions.Add (1f);
 		}
 
 		groupSelect_yPositions 		= 	1;
