@@ -179,7 +179,7 @@ public class ButtonPuzzleEdit : MonoBehaviour
         }
         else    // load the editor
         {
-            stageInfo.GetComponent<StageInfo>().switchScene(5, 2); // see StageInfo.cs for using this method
+            stageInfo.GetComponent<StageInfo>().switchScene((int)StageInfo.SCENE_ID.SCREEN_EDITOR, 2); // see StageInfo.cs for using this method
         }
     }
 

@@ -42,7 +42,7 @@ public class EditorController : MonoBehaviour
                 print("**** stageInfoScript NOT FOUND!");
             }
         }
-        stageInfoScript.currentScene = 5;
+        stageInfoScript.currentScene = (int)StageInfo.SCENE_ID.SCREEN_EDITOR;
 
         letterBankScript = this.gameObject.GetComponent("Editor_LetterBank") as Editor_LetterBank;
         questionViewScript = this.gameObject.GetComponent("Editor_QuestionView") as Editor_QuestionView;
@@ -167,7 +167,7 @@ public class EditorController : MonoBehaviour
         }
         else
         {
-            letterBankScript.HandleErrorMessages(2, newName, string.Empty);
+            letterBankScript.HandleErrorMessages((int)Editor_LetterBank.ERROR_ID.FILENAME_EXISTS, newName, string.Empty);
         }
         return flag;
     }

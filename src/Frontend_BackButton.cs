@@ -110,7 +110,7 @@ public class FrontEnd_BackButton : MonoBehaviour
 			
 			if(letterEffect != null)
 			{
-				letterEffect.ShiftLetters(1);
+				letterEffect.ShiftLetters((int)SplashLetterEffect.SPLASH_SHIFT.SHIFT_RIGHT);
 			}
 		}
 	}
@@ -132,7 +132,7 @@ public class FrontEnd_BackButton : MonoBehaviour
 			
 			if(letterEffect != null)
 			{
-				letterEffect.ShiftLetters(1);
+				letterEffect.ShiftLetters((int)SplashLetterEffect.SPLASH_SHIFT.SHIFT_RIGHT);
 			}
 		}
 	}
@@ -154,7 +154,7 @@ public class FrontEnd_BackButton : MonoBehaviour
 			
 			if(letterEffect != null)
 			{
-				letterEffect.ShiftLetters(1);
+				letterEffect.ShiftLetters((int)SplashLetterEffect.SPLASH_SHIFT.SHIFT_RIGHT);
 			}
 		}
 	}

@@ -224,7 +224,7 @@ public class GroupButtonBehavior : MonoBehaviour {
 			
 			if(letterEffect != null)
 			{
-				letterEffect.ShiftLetters(0);
+				letterEffect.ShiftLetters((int)SplashLetterEffect.SPLASH_SHIFT.SHIFT_LEFT);
 			}
 		}
 		

@@ -89,7 +89,7 @@ public class GroupButton_Downloads : MonoBehaviour {
 			
 			if(letterEffect != null)
 			{
-				letterEffect.ShiftLetters(0);
+				letterEffect.ShiftLetters((int)SplashLetterEffect.SPLASH_SHIFT.SHIFT_LEFT);
 			}
 		}
 		

@@ -60,7 +60,7 @@ public class PreviewGenerate : MonoBehaviour
 
         //get the screenshot dimension refs
         GameObject mainCanvasObj;
-        if (stageInfoScript.currentScene == 2) //sharing puzzle's preview after winning
+        if (stageInfoScript.currentScene == (int)StageInfo.SCENE_ID.SCREEN_GAME) //sharing puzzle's preview after winning
         {
             mainCanvasObj = GameObject.Find ("Canvas - Win Preview");
             isGameShare = true;

@@ -419,7 +419,7 @@ public class QuestionViewController : MonoBehaviour
 		// before the answers are replayed: each one saves the puzzle data with the timer
 		timer = stageInfo.GetStageSeconds();
 		
-		if(puzzleState != 2)
+		if(puzzleState != (int)StageInfo.STAGE_STATE.COMPLETED)
 		{
 			if (stageInfo != null)
 			{

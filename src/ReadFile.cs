@@ -101,11 +101,11 @@ public class ReadFile : MonoBehaviour {
 
 		int currentScene = stageInfoScript.GetCurrentScene ();
 
-		if (currentScene == 5) { // editor scene
+		if (currentScene == (int)StageInfo.SCENE_ID.SCREEN_EDITOR) { // editor scene
 			LoadPuzzle_Editor ();
 		} else {
 			int previousScene = stageInfoScript.GetPreviousScene ();
-			if (previousScene == 5) {  // if just submitted in the editor
+			if (previousScene == (int)StageInfo.SCENE_ID.SCREEN_EDITOR) {  // if just submitted in the editor
 				LoadPuzzle_GameFromEditor ();
 			} else {
 				LoadPuzzle_Game ();

@@ -273,14 +273,14 @@ public class ShareChooseMethod : MonoBehaviour
 		int currentScene_int = stageInfo_script.GetCurrentScene();
 
 		// only in the stageplay/dailyplay scenes
-		if(currentScene_int == 2 || currentScene_int == 6)
+		if(currentScene_int == (int)StageInfo.SCENE_ID.SCREEN_GAME || currentScene_int == (int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN)
 		{
 			GameObject gameObject_winScreen = GameObject.FindGameObjectWithTag("WinScreen");
 
 			if(gameObject_winScreen != null)
 			{
 				// stage play
-				if(currentScene_int == 2)
+				if(currentScene_int == (int)StageInfo.SCENE_ID.SCREEN_GAME)
 				{
 					GameObject previewGenerator = GameObject.Find("Preview Generator");
 					WinMessageScript winMsgScript = gameObject_winScreen.GetComponent<WinMessageScript>();

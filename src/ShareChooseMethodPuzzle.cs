@@ -346,7 +346,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
             else
             {
                 int currScene = stageInfo.GetCurrentScene();
-                if (currScene == 2 || currScene == 6) //*** this is for re-enabling the control of the 'win' scene
+                if (currScene == (int)StageInfo.SCENE_ID.SCREEN_GAME || currScene == (int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN) //*** this is for re-enabling the control of the 'win' scene
                 {
                     GameObject winScreen = GameObject.FindGameObjectWithTag("WinScreen");
 
@@ -354,7 +354,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
                     {
                         // Scene 2 uses WinMessageScript and scene 6 uses WinGroupCelebrations for
                         // the touch switch.
-                        if (currScene == 2)
+                        if (currScene == (int)StageInfo.SCENE_ID.SCREEN_GAME)
                         {
                             WinMessageScript winScript = winScreen.GetComponent<WinMessageScript>();
                             winScript.SetEnableTouch(true);
@@ -439,7 +439,7 @@ public class ShareChooseMethodPuzzle : MonoBehaviour
 
         int currScene = stageInfo.GetCurrentScene();
 
-        if (currScene == 2 || currScene == 6)
+        if (currScene == (int)StageInfo.SCENE_ID.SCREEN_GAME || currScene == (int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN)
         {
             return GetStageVictory(false, true);
         }

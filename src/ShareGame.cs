@@ -187,28 +187,28 @@ public class ShareGame : MonoBehaviour
         // hierarchy.
         switch (currentScene)
         {
-            case 1:
+            case (int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU:
                 go_parent = GameObject.Find("Panel_Main Menu");
                 break;
-            case 2:
+            case (int)StageInfo.SCENE_ID.SCREEN_GAME:
                 go_parent = GameObject.Find("Canvas - letters");
                 break;
-            case 6:
+            case (int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN:
                 go_parent = GameObject.Find("Canvas - background");
                 break;
-            case 3: //group stage
+            case (int)StageInfo.SCENE_ID.SCREEN_OPTIONS:
                 go_parent = GameObject.Find("Canvas");
                 break;
             default:
                 break;
         }
 
-        if (currentScene == 2 || currentScene == 6) //*** this is for disabling the control of the 'win' scene
+        if (currentScene == (int)StageInfo.SCENE_ID.SCREEN_GAME || currentScene == (int)StageInfo.SCENE_ID.SCREEN_GROUP_WIN) //*** this is for disabling the control of the 'win' scene
         {
             GameObject winScreen = GameObject.FindGameObjectWithTag("WinScreen");
             if (winScreen != null)
             {
-                if (currentScene == 2)
+                if (currentScene == (int)StageInfo.SCENE_ID.SCREEN_GAME)
                 {
                     WinMessageScript winScript = winScreen.GetComponent<WinMessageScript>();
                     winScript.SetEnableTouch(false);

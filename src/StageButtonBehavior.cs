@@ -239,7 +239,7 @@ public class StageButtonBehavior : MonoBehaviour {
 		    SaveScreenYPosition();
 	   	}
 		
-    	stageInfoScript.switchScene(2, 0);
+    	stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_GAME, 0);
     	
 	}
 	

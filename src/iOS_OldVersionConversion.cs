@@ -141,8 +141,8 @@ public class iOS_OldVersionConversion : MonoBehaviour
 			// Determine if user should be informed. Reason for this is because swapping
 			//  completed stages which were at odd locations which were not perfect (were at index
 			//  number < total num completed) could produce false completion.
-			if (list[index_from].puzzleState == 1 ||
-				list[index_to].puzzleState == 1)
+			if (list[index_from].puzzleState == (int)StageInfo.STAGE_STATE.IN_PROGRESS ||
+				list[index_to].puzzleState == (int)StageInfo.STAGE_STATE.IN_PROGRESS)
 			{
 				userNeedsToBeInformed = true;
 			}
@@ -179,7 +179,7 @@ public class iOS_OldVersionConversion : MonoBehaviour
 			prev_PuzzleData myPuzzleData = new prev_PuzzleData();
 			myPuzzleData = GetPuzzleDataInfo(thisPuzzleName);
 			prev_group01_SaveData.Add(myPuzzleData);
-			if (myPuzzleData.puzzleState != 2)
+			if (myPuzzleData.puzzleState != (int)StageInfo.STAGE_STATE.COMPLETED)
 			{
 				allComplete = false;
 			}
