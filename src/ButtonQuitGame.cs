@@ -363,15 +363,15 @@ public class ButtonQuitGame : MonoBehaviour {
 
 		if(stageInfoScript != null) {
 			if(stageInfoScript.isPuzzleDay ()) {
-				stageInfoScript.switchScene(1, 1);
+				stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_GROUP);
 			} else {
-				stageInfoScript.switchScene(1, 0);
+				stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_STAGES);
 			}
 
 			if(save) SaveStageProgress();
 			
 		} else {
-			temp_stageInfoScript.switchScene(1, 0); //temporary
+			temp_stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, (int)StageInfo.MAIN_MENU.SCREEN_STAGES); //temporary
 			Destroy(temp_stageInfoScript);
 		}		
 	}
@@ -420,7 +420,7 @@ public class ButtonQuitGame : MonoBehaviour {
 	public void ReturnToEditor(bool save) {
 
 		print ("ReturnToEditor");
-		int sceneID = 5;
+		int sceneID = (int)StageInfo.SCENE_ID.SCREEN_EDITOR;
 
 		if(stageInfoScript != null) {
 			stageInfoScript.switchScene(sceneID, 0);
@@ -507,7 +507,7 @@ public class ButtonQuitGame : MonoBehaviour {
 			SetAllowEscapeKey(true);
 			if(hintsRemaining == 0) { //launch hints view
 				SaveStageProgress();
-				stageInfoScript.switchScene(4, 0);
+				stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_INAPPSTORE, 0);
 			} else {
 				AddHint(showVideoAd);
 				questionViewScript.PauseGame(false);
@@ -644,7 +644,7 @@ public class ButtonQuitGame : MonoBehaviour {
 
 		if(!isRevealAnswersSet) {
 			SaveStageProgress();
-			stageInfoScript.switchScene(4, 0);
+			stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_INAPPSTORE, 0);
 		} else {
 			DisplayDialogBox_RevealAnswers ();
 		}

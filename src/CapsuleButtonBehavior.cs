@@ -44,7 +44,7 @@ public class CapsuleButtonBehavior : MonoBehaviour
             return;
         }
 
-        if (local_stageInfo != null && local_stageInfo.GetCurrentScene() != 5) {
+        if (local_stageInfo != null && local_stageInfo.GetCurrentScene() != (int)StageInfo.SCENE_ID.SCREEN_EDITOR) {
             if (gameObject_CapsuleEffect == null) {
                 print("*** NO gameObject_CapsuleEffect SET TO CAPSULE BUTTON!");
             }

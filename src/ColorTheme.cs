@@ -124,7 +124,7 @@ public class ColorTheme : MonoBehaviour {
 		
 		currentColor = stageInfoScript.getBGColor ();
 
-		colorNames = new string[] { GameStrings.GetGameString(20), GameStrings.GetGameString(21), GameStrings.GetGameString(22), GameStrings.GetGameString(23), GameStrings.GetGameString(24), GameStrings.GetGameString(25), GameStrings.GetGameString(26)};
+		colorNames = new string[] { GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_BLUE), GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_RED), GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_BROWN), GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_GREEN), GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_ORANGE), GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_GRAY), GameStrings.GetGameString((int)GameStrings.GAME_STRING.STR_BUTTON_COLOR_PURPLE)};
 
 	}
 	

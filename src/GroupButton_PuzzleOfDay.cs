@@ -178,7 +178,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		if (alreadyDownloaded) 
 		{	// puzzle already downloaded
 			stageInfoScript.setPuzzleDayToLoad(fileSavedLocation);
-			stageInfoScript.switchScene(2, 0);	// page 2
+			stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_GAME, 0);	// page 2
 		}
 		else 
 		{	// get puzzle from the web
@@ -339,7 +339,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		
 		stageInfoScript.setPuzzleDayToLoad(savePath);
 		stageInfoScript.DidGetDailyPuzzle(int.Parse(s_year), int.Parse(s_month), int.Parse(s_day));
-		stageInfoScript.switchScene(2, 0);
+		stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_GAME, 0);
 	}
 	
 	
@@ -357,7 +357,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 			print (potd.error);
 			
 			error = true;
-			SetDailyPuzzleState(0, 0);
+			SetDailyPuzzleState((int)StageInfo.STAGE_STATE.NEW, 0);
 		 	
 		 	yield break;
 		}
@@ -398,7 +398,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		// the save file does not exist but the puzzle is marked as downloaded
 		alreadyDownloaded = stageInfoScript.IsDailyPuzzleDownloaded();		
 		
-		int puzzleState = 0;
+		int puzzleState = (int)StageInfo.STAGE_STATE.NEW;
 		int answerCount = 0;
 		
 		// get day of the month from filename
@@ -412,7 +412,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 			puzzleState = puzzleData.state;
 			
 			// if puzzle is not complete, check how many answers are solved
-			if (puzzleState != 2)
+			if (puzzleState != (int)StageInfo.STAGE_STATE.COMPLETED)
 			{
 				
 				byte answerBits = puzzleData.answers;
@@ -467,14 +467,14 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		
 		switch (puzzleState)
 		{
-			case 0:	// new
+			case (int)StageInfo.STAGE_STATE.NEW:	// new
 				gamObj_New.SetActive(true);
 				gamObj_Complete.SetActive(false);
 				gamObj_InProgress.SetActive(false);
 				t_progress.gameObject.SetActive(false);
 				break;
 			
-			case 1:	// in progress
+			case (int)StageInfo.STAGE_STATE.IN_PROGRESS:	// in progress
 				gamObj_New.SetActive(false);
 				gamObj_Complete.SetActive(false);
 				gamObj_InProgress.gameObject.SetActive(true);
@@ -482,7 +482,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 				t_progress.text = answerCount + " / 8";
 				break;
 			
-			case 2:	// complete
+			case (int)StageInfo.STAGE_STATE.COMPLETED:	// complete
 				gamObj_New.SetActive(false);
 				gamObj_Complete.SetActive(true);
 				gamObj_InProgress.gameObject.SetActive(false);

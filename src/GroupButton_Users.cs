@@ -101,7 +101,7 @@ public class GroupButton_Users : MonoBehaviour
 			
 			if (sle != null)
 			{
-				sle.ShiftLetters(0);
+				sle.ShiftLetters((int)SplashLetterEffect.SPLASH_SHIFT.SHIFT_LEFT);
 			}
 		}
 		

@@ -283,7 +283,7 @@ public class OptionsBehavior: MonoBehaviour
 			return;
 		} 
 
-		stageInfoScript.switchScene(4, 0);
+		stageInfoScript.switchScene((int)StageInfo.SCENE_ID.SCREEN_INAPPSTORE, 0);
 	}
 
 	private void Handle_HowToPlay()

@@ -100,12 +100,12 @@ public class OptionsController: MonoBehaviour {
 		int previousScene = stageInfoScript.GetPreviousScene();
 		mainMenuStartScreen = stageInfoScript.GetPreviousMainMenuScreen ();
 
-		if (previousScene == 2 || previousScene == 3) { 
+		if (previousScene == (int)StageInfo.SCENE_ID.SCREEN_GAME || previousScene == (int)StageInfo.SCENE_ID.SCREEN_OPTIONS) { 
 			stageInfoScript.switchScene (previousScene, mainMenuStartScreen);
 			yield break;
 		}
 
-		stageInfoScript.switchScene (1, mainMenuStartScreen);
+		stageInfoScript.switchScene ((int)StageInfo.SCENE_ID.SCREEN_MAIN_MENU, mainMenuStartScreen);
 
 	}
 
