@@ -15,7 +15,7 @@ public class RateMe : MonoBehaviour {
 
 	public void InitRateGame( int previouslyAskedAt ) {
 
-		GameObject gameObject_StageInfo = GameObject.Find( "LoadStageInfo") as GameObject;
+		GameObject gameObject_StageInfo = GameObject.Find( "LoadStageInfo");
 		stageInfoScript = gameObject_StageInfo.GetComponent<StageInfo>();
 		if( stageInfoScript == null ){
 			print( "***** stageInfoScript NOT FOUND!");
@@ -56,7 +56,7 @@ public class RateMe : MonoBehaviour {
 	private void DisplayDialogBox_RateGame(){
 
 		GameObject gameObject_DialogBox = Instantiate( Resources.Load("Dialog Box (3 Buttons)")) as GameObject;
-		GameObject gameObject_c = GameObject.Find( "Canvas") as GameObject;
+		GameObject gameObject_c = GameObject.Find( "Canvas");
 		gameObject_DialogBox.transform.SetParent( gameObject_c.transform, false);
 		gameObject_DialogBox.name = "Dialog Box - Rate Game";
 
