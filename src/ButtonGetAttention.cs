@@ -2,7 +2,7 @@
  * Sometimes makes one button play its attention animation one second after the scene starts. In
  * gameplay mode it checks the number of games won and picks the rate, share or facebook button at
  * random. In groups mode it animates only the purchase-groups button, with a chance that depends
- * on the share of games won, and only while some downloaded group is still locked. Awake logs
+ * on the share of games won, and only while some group is still locked. Awake logs
  * missing animators only for the mode in use.
  */
 using UnityEngine;
@@ -71,10 +71,10 @@ public class ButtonGetAttention : MonoBehaviour {
             // depending on the percentage of games won and % of groups unlocked
             float percentagePass = stageInfoScript.getPercentageOfGamesWon();
             int unlockedGroups = stageInfoScript.getNumberOfGroupsUnlocked();
-            int downloadedGroups = stageInfoScript.getGroupCount();
-            // lockedGroups counts downloaded groups not yet unlocked; zero means there is nothing
+            int totalGroups = stageInfoScript.getGroupCount();
+            // lockedGroups counts groups not yet unlocked; zero means there is nothing
             // left to point the player towards.
-            int lockedGroups = downloadedGroups - unlockedGroups;
+            int lockedGroups = totalGroups - unlockedGroups;
 
             // nothing to unlock
             if (lockedGroups == 0)

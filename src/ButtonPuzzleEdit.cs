@@ -186,22 +186,22 @@ public class ButtonPuzzleEdit : MonoBehaviour
     void PercentageColor(string s_percentage)
     {
         // colors blended by the completion percentage
-        Color color_program = new Color(255f / 255f, 103f / 255f, 78f / 255f);
+        Color color_start = new Color(255f / 255f, 103f / 255f, 78f / 255f);
         Color color_end = new Color (152f / 255f, 149f / 255f, 38f / 255f);
 
         // colors for an empty and a complete puzzle
-        Color color_damage = new Color(255f / 255f, 90f / 255f, 121f / 255f);
+        Color color_empty = new Color(255f / 255f, 90f / 255f, 121f / 255f);
         Color color_win = new Color (153f / 255f, 204f / 255f, 0f / 255f);
         Color saveColor;
 
         int percent = int.Parse(s_percentage);
         float perc = percent / 100f;
 
-        saveColor = Color.Lerp(color_program, color_end, perc);
+        saveColor = Color.Lerp(color_start, color_end, perc);
         
         if(percent == 0)
         {
-            saveColor = color_damage;
+            saveColor = color_empty;
         }
         else if(percent == 100)
         {

@@ -116,8 +116,8 @@ public class CapsuleButtonBehavior : MonoBehaviour
 
         GameObject findGO_Answer = GameObject.FindGameObjectWithTag("AnswerBox");
 
-        bool canControlPerson = findGO_Answer.GetComponent<AnswerBoxController>().CanControl();
-        if (!canControlPerson)
+        bool canControl = findGO_Answer.GetComponent<AnswerBoxController>().CanControl();
+        if (!canControl)
         {
             return;
         }

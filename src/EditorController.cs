@@ -391,8 +391,8 @@ public class EditorController : MonoBehaviour
         // check answer
         for (int i = 0; i < NUMBER_OF_QUESTIONS; i++)
         {
-            InputField tmp_questionInputField = list_answers[i];
-            string t_answers = tmp_questionInputField.text;
+            InputField tmp_answerInputField = list_answers[i];
+            string t_answers = tmp_answerInputField.text;
             if (savedData.answers[i] != t_answers)
             {
                 print("Files Differ: " + savedData.answers[i] + " != " + t_answers);

@@ -32,8 +32,8 @@ public class FacebookButtonColor : MonoBehaviour {
         }
         else
         {
-            Color aqua = new Color(59f / 255f, 89f / 255f, 152f / 255f, 255f / 255f);
-            buttonColor.color = aqua;
+            Color facebookBlue = new Color(59f / 255f, 89f / 255f, 152f / 255f, 255f / 255f);
+            buttonColor.color = facebookBlue;
         }
     }
 }

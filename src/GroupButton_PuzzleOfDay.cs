@@ -220,15 +220,15 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 		{
 			stageInfoScript.setCurrentGroup(buttonID);
 
-			GameObject foundOjb = GameObject.FindGameObjectWithTag("StageSelectView");
+			GameObject foundObj = GameObject.FindGameObjectWithTag("StageSelectView");
 			
-			if (foundOjb == null)
+			if (foundObj == null)
 			{
 				print ("*** NO STAGE SELECT OBJECT TO LOAD!");
 				return;
 			}
 			
-			StageSelect stageSelect = foundOjb.GetComponent<StageSelect>();
+			StageSelect stageSelect = foundObj.GetComponent<StageSelect>();
 			stageSelect.LoadStageSelectButtons();
 		}
 		else
@@ -417,7 +417,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 				
 				byte answerBits = puzzleData.answers;
 				
-				byte[] uIntArray = { ANSWERED_1, 
+				byte[] answerMasks = { ANSWERED_1, 
 									 ANSWERED_2, 
 									 ANSWERED_3, 
 									 ANSWERED_4, 
@@ -429,7 +429,7 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 				answerCount = 0;
 				for (int i = 0; i <= 7; i++)
 				{
-					if ((answerBits & uIntArray[i]) == uIntArray[i])
+					if ((answerBits & answerMasks[i]) == answerMasks[i])
 					{
 						answerCount++;
 					}
@@ -534,11 +534,11 @@ public class GroupButton_PuzzleOfDay : MonoBehaviour
 	
 	private void SaveScreenYPosition()
 	{
-		GameObject foundOjb = GameObject.FindGameObjectWithTag("GroupSelectView");
+		GameObject foundObj = GameObject.FindGameObjectWithTag("GroupSelectView");
 		
-		if (foundOjb != null)
+		if (foundObj != null)
 		{
-			MenuGroupController cs = foundOjb.GetComponent<MenuGroupController>();
+			MenuGroupController cs = foundObj.GetComponent<MenuGroupController>();
 			
 			if (cs != null)
 			{

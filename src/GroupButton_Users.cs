@@ -109,15 +109,15 @@ public class GroupButton_Users : MonoBehaviour
 		{
 			stageInfoScript.setCurrentGroup(buttonID);
 			
-			GameObject foundOjb = GameObject.FindGameObjectWithTag("StageSelectView");
+			GameObject foundObj = GameObject.FindGameObjectWithTag("StageSelectView");
 			
-			if (foundOjb == null)
+			if (foundObj == null)
 			{
 				print ("*** NO STAGE SELECT OBJECT TO LOAD!");
 				return;
 			}
 			
-			StageSelect stageSelect = foundOjb.GetComponent<StageSelect>();
+			StageSelect stageSelect = foundObj.GetComponent<StageSelect>();
 			stageSelect.LoadStageSelectButtons();
 		}
 		else
@@ -129,11 +129,11 @@ public class GroupButton_Users : MonoBehaviour
 	
 	private void SaveScreenYPosition()
 	{
-		GameObject foundOjb = GameObject.FindGameObjectWithTag("GroupSelectView");
+		GameObject foundObj = GameObject.FindGameObjectWithTag("GroupSelectView");
 		
-		if (foundOjb != null)
+		if (foundObj != null)
 		{
-			MenuGroupController cs = foundOjb.GetComponent<MenuGroupController>();
+			MenuGroupController cs = foundObj.GetComponent<MenuGroupController>();
 			
 			if (cs != null)
 			{

@@ -197,8 +197,8 @@ public class PreviewGenerate : MonoBehaviour
 
         //convert the new saved texture to .JPG
         byte[] bytesPreview = previewFrame.EncodeToJPG();
-        string previewLoaction = folderPath + "/" + "puzzlePreview.jpg";
-        System.IO.File.WriteAllBytes (previewLoaction, bytesPreview); //save the texture file into .JPG
+        string previewLocation = folderPath + "/" + "puzzlePreview.jpg";
+        System.IO.File.WriteAllBytes (previewLocation, bytesPreview); //save the texture file into .JPG
 
 
 
@@ -218,9 +218,9 @@ public class PreviewGenerate : MonoBehaviour
     {
         float factor = 1.25f;
         ColorTheme.GradientColor gradientColor = ColorTheme.GetCurrentGradientColor();
-        Color gradient_topColor = gradientColor.bottom;
+        Color gradient_bottomColor = gradientColor.bottom;
         color_clue_idle = new Color(80f/255f, 80f/255f, 80f/255f); 
-        color_hint = new Color(gradient_topColor.r/factor, gradient_topColor.g/factor, gradient_topColor.b/factor);
+        color_hint = new Color(gradient_bottomColor.r/factor, gradient_bottomColor.g/factor, gradient_bottomColor.b/factor);
 
         for (int i=0; i< questions.Length; i++)
         {

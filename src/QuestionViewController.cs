@@ -454,11 +454,11 @@ public class QuestionViewController : MonoBehaviour
 			{
 				DisableQuestion(i);
 			}
-			GameObject letterBanknAjects = GameObject.Find("Canvas - letters");
+			GameObject canvasLetters = GameObject.Find("Canvas - letters");
 			
 			
 			GameObject gameObject_replayBillboard = Instantiate(replayBillboard) as GameObject;
-			gameObject_replayBillboard.transform.SetParent(letterBanknAjects.transform, false);
+			gameObject_replayBillboard.transform.SetParent(canvasLetters.transform, false);
 			
 			replayBillboardGotDisplayed = true;
 		}
@@ -582,7 +582,7 @@ public class QuestionViewController : MonoBehaviour
 		hintAlert.gameIsWon = gameIsWon;
 
 		int currentHintCount = GetHintCount ();
-		byte currentByteCount = GetAnsweredBits();
+		byte currentAnsweredBits = GetAnsweredBits();
 		float currentElapsedSeconds = timer;	
 
 		GameObject stageInfoObj = GameObject.Find("LoadStageInfo");
@@ -590,7 +590,7 @@ public class QuestionViewController : MonoBehaviour
 			StageInfo stageInfoScript = stageInfoObj.GetComponent<StageInfo>();
 			
 			if (stageInfoScript != null) {
-				stageInfoScript.SaveCurrentPuzzleData(currentHintCount,currentByteCount,currentElapsedSeconds);
+				stageInfoScript.SaveCurrentPuzzleData(currentHintCount,currentAnsweredBits,currentElapsedSeconds);
 			}else{
 				print("***** stageInfoScript NOT FOUND!");	
 			}

@@ -59,8 +59,8 @@ public class Singleton : MonoBehaviour
         float app_versionDecimal = stageInfoScript.getVersion_decimal();
         float app_versionSubDecimal = stageInfoScript.getVersion_subdecimal();
 
-		string ver_id_from_singleton = ("Version " + app_versionNum + "." + app_versionDecimal + "." + app_versionSubDecimal);
-		if (ver_id_from_singleton != VERSION_ID)
+		string ver_id_from_save = ("Version " + app_versionNum + "." + app_versionDecimal + "." + app_versionSubDecimal);
+		if (ver_id_from_save != VERSION_ID)
 		{
 			stageInfoScript.UdpateGameToLatestVersion();
 		}

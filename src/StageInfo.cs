@@ -1517,19 +1517,19 @@ public class StageInfo : MonoBehaviour {
 		}
 		
 		//check if there's an entry for the year.
-		bool searching 			= 	false;
+		bool yearFound 			= 	false;
 		for (int i = 0; i < dailyPuzzleData.yearData.Count; i++) {
 			
 			DailyPuzzle_YearData yearData 		= 	dailyPuzzleData.yearData[i];
 			if (year == yearData.year) {
-				searching 						= 	true;
+				yearFound 						= 	true;
 				break;
 			}
 		}
 
 
 		//New year, add new entry
-		if (!searching) {
+		if (!yearFound) {
 			dailyPuzzleData.yearData.Add(CreateYearData(year));
 			print ("+ creates a new year data slot");
 		}

@@ -137,11 +137,10 @@ public class WinMessageScript : MonoBehaviour {
 
 		int hintCount = questionViewScript.GetHintCount ();
 		byte answeredBits = questionViewScript.GetAnsweredBits ();
-		// This local hides the time Text field for the rest of Start.
-		float time = questionViewScript.timer;
+		float timeElapsed = questionViewScript.timer;
 
 		// NOTE::: this saves the playerprefs as well for saving and loading data
-		stageInfoScript.SaveCurrentPuzzleData (hintCount, answeredBits, time);
+		stageInfoScript.SaveCurrentPuzzleData (hintCount, answeredBits, timeElapsed);
 
 		CheckForGroupWin ();
 
