@@ -2,8 +2,8 @@
  * Runs the win screen for a single puzzle. Start picks a random congratulation and fills in the
  * author. It saves the hint count, answered bits and timer through StageInfo, decides whether this
  * win completes a group and logs a "Stages Completed" analytics event. After half a second, a tap
- * outside the share button leaves the scene; QuitGame picks the target scene from the previous
- * scene, a new group win and whether this was the daily puzzle. InitWinTimer is called from
+ * outside the share button leaves the scene; QuitGame picks the target scene from a new group win
+ * and whether this was the daily puzzle. InitWinTimer is called from
  * outside to set the time text.
  */
 using UnityEngine;
